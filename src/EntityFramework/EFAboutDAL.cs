@@ -1,0 +1,10 @@
+using DataAccessLayer.Abstract;
+using DataAccessLayer.Concrete;
+using EntityLayer.Concrete;
+
+namespace DataAccessLayer.EntityFramework
+{
+    public class EFAboutDAL: Repository<About>, IAboutDAL
+    {
+    }
+}

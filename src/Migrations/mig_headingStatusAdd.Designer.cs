@@ -1,0 +1,28 @@
+namespace DataAccessLayer.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.4.4")]
+    public sealed partial class mig_headingStatusAdd : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(mig_headingStatusAdd));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202401161315061_mig_headingStatusAdd"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

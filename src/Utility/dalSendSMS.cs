@@ -1,0 +1,19 @@
+using Model.User;
+using Model.Utility;
+using System.Data.Common;
+using Utility.BAL;
+using Model;
+using Utility.DAL;
+using STKAlert;
+using System.ServiceModel;
+
+namespace DataAccessLayer.Utility
+{
+    public class dalSendSMS:DALBase
+    {
+        public dalSendSMS(modUsers oUser)
+            : base(oUser)
+        {
+        }
+    }
+}
