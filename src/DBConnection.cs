@@ -5,8 +5,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using DataAccessLayer;
 using Model.User;
 using Oracle.ManagedDataAccess.Client;
-using CYLEDOR.DAL.SysManager;
-using CYLEDOR.Common.Query;
 using CYLEDOR.DAL;
 using Model.Helper;
 

@@ -3,7 +3,7 @@ using System.Text;
 using System.Data;
 using System.Data.Common;
 using Model.User;
-using ldNSDLDLL.Class.Reports.MIS.APC_DPPerformance;
+using static ldNSDLDLL.Class.Reports.MIS.APC_DPPerformance;
 
 namespace DataAccessLayer
 {

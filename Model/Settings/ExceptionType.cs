@@ -1,0 +1,9 @@
+namespace Model.Settings
+{
+    public enum ExceptionType
+    {
+        Error,
+        Validation,
+        Warning
+    }
+}
