@@ -1,3 +1,4 @@
+using System.Linq;
 using Model.Helper;
 using Model.User;
 using Xunit;
@@ -7,23 +8,16 @@ namespace DataAccessLayer.Tests
     public class DALBaseTests
     {
         [Theory]
+        [InlineData(null, "")]
         [InlineData(new string[0], "")]
         [InlineData(new[] { "B1" }, " and (tblclmast.Cbranchcode='B1') ")]
         [InlineData(new[] { "B1", "B2", "B3" }, " and (tblclmast.Cbranchcode='B1' or tblclmast.Cbranchcode='B2' or tblclmast.Cbranchcode='B3' ) ")]
         public void GetBranchQuery_LimitsToTheUsersBranches(string[] vBranches, string vExpected)
         {
-            DALBase oDALBase = new DALBase(TestUsers.Create(vBranches));
-
-            Assert.Equal(vExpected, oDALBase.GetBranchQuery("tblclmast"));
-        }
-
-        [Fact]
-        public void GetBranchQuery_NoBranchList_IsEmpty()
-        {
             modUsers oUser = TestUsers.Create();
-            oUser.UserBranchList = null;
+            oUser.UserBranchList = vBranches?.ToList();
 
-            Assert.Equal(string.Empty, new DALBase(oUser).GetBranchQuery("tblclmast"));
+            Assert.Equal(vExpected, new DALBase(oUser).GetBranchQuery("tblclmast"));
         }
 
         [Fact]

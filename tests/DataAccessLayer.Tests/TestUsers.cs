@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Model.Helper;
 using Model.User;
 
@@ -11,15 +10,14 @@ namespace DataAccessLayer.Tests
     {
         public const string PlainPassword = "s3cret";
 
-        public static modUsers Create(params string[] vBranches)
+        public static modUsers Create()
         {
             return new modUsers
             {
                 DataString = "localhost:1/DPNSDL",
                 LoginName = "dpuser",
                 Password = EncryptionUtility.Encrypt(PlainPassword),
-                FirmNumber = 7,
-                UserBranchList = new List<string>(vBranches)
+                FirmNumber = 7
             };
         }
     }
