@@ -24,5 +24,13 @@ namespace Model
                 vText = vText.Substring(2).Trim();
             throw new CustomException("Error", vText, Settings.ExceptionType.Error);
         }
+
+        /// <summary>
+        /// Stops the work with a message for the user: a rule of the data that the entry breaks.
+        /// </summary>
+        public static void SendMessage(string vMessage)
+        {
+            throw new CustomException("Validation", vMessage, Settings.ExceptionType.Validation);
+        }
     }
 }

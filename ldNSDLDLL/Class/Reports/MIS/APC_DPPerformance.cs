@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Oracle.ManagedDataAccess.Client;
 
 namespace ldNSDLDLL.Class.Reports.MIS
 {
@@ -47,7 +46,7 @@ namespace ldNSDLDLL.Class.Reports.MIS
             OraConnection.AddInParameter(dbCommand, "ictoclientname", DbType.AnsiString, ToClientName);
             OraConnection.AddInParameter(dbCommand, "icudsclients", DbType.AnsiString, UDSClients);
             OraConnection.AddInParameter(dbCommand, "icfiredfrom", DbType.AnsiString, FiredFrom);
-            return Execute(dbCommand, "cur_out_dpperformance", out ErrorMessage);
+            return OraProcedure.ExecuteTable(OraConnection, dbCommand, "cur_out_dpperformance", out ErrorMessage);
         }
 
         public DataTable DPPerformanceZoom(string LoginName, string Password, string DataString, int FirmNumber, DateTime FromDate, DateTime ToDate,
@@ -59,27 +58,7 @@ namespace ldNSDLDLL.Class.Reports.MIS
             OraConnection.AddInParameter(dbCommand, "idtodate", DbType.Date, ToDate);
             OraConnection.AddInParameter(dbCommand, "iczoomtype", DbType.AnsiString, ZoomType.ToString());
             OraConnection.AddInParameter(dbCommand, "icfiredfrom", DbType.AnsiString, FiredFrom);
-            return Execute(dbCommand, "cur_out_dpperformancezoom", out ErrorMessage);
-        }
-
-        /// <summary>
-        /// Runs the procedure, reading its table from the ref cursor and its message from oresult.
-        /// </summary>
-        private DataTable Execute(DbCommand dbCommand, string vCursorName, out string ErrorMessage)
-        {
-            try
-            {
-                OraConnection.AddOutParameter(dbCommand, "oresult", DbType.AnsiString, 5000);
-                dbCommand.Parameters.Add(new OracleParameter(vCursorName, OracleDbType.RefCursor, ParameterDirection.Output));
-                DataSet ds = OraConnection.ExecuteDataSet(dbCommand);
-                ErrorMessage = Convert.ToString(OraConnection.GetParameterValue(dbCommand, "oresult"));
-                return ds.Tables[0];
-            }
-            catch (Exception ex)
-            {
-                ErrorMessage = ex.Message;
-                return null;
-            }
+            return OraProcedure.ExecuteTable(OraConnection, dbCommand, "cur_out_dpperformancezoom", out ErrorMessage);
         }
     }
 }

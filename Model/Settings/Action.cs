@@ -1,0 +1,11 @@
+namespace Model.Settings
+{
+    public enum Action
+    {
+        ADD,
+        INSERT,
+        MODIFY,
+        SAVEPROFILE,
+        UPDATE
+    }
+}

@@ -1,0 +1,9 @@
+namespace Model.Settings
+{
+    public enum CashBank
+    {
+        Both,
+        Cash,
+        None
+    }
+}

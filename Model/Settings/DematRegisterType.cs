@@ -1,0 +1,12 @@
+namespace Model.Settings
+{
+    public enum DematRegisterType
+    {
+        Confirmation,
+        Disposal,
+        Executed,
+        Receipt,
+        Rejected,
+        Surrender
+    }
+}

@@ -1,0 +1,40 @@
+namespace Model.Settings
+{
+    public enum ReportName
+    {
+        Acc_Opening_Charges,
+        BS_BillSummaryBranchWise,
+        BS_BillSummaryClientWise,
+        BS_BillSummaryFamilyWise,
+        BalanceVerificationNotExecuted,
+        BalanceVerificationTaggingFailedReport,
+        ClientAcOpenedDetails,
+        ClientNonAvailabilityOfBalanceCertificateReport,
+        ClientsOnPOBOAccountReport,
+        ClientzeroStatementReport,
+        Custodian_Charges,
+        Demat_Charges,
+        FeesDueAsPerTheFinalDemand,
+        IDeASPANVerification,
+        IDeASPOAVerification,
+        InformationLinkageReport,
+        InvalidSignatureFile,
+        NomineeRegister,
+        PANWiseHoldingStatement,
+        PANWiseTransactionStatement,
+        PLEDGEE_WISE_INFORMATION,
+        PLEDGE_INFORMATION,
+        PeriodWiseDemat,
+        PledgeInvocationInitiatedByTheInitiatingDPReport,
+        Pledge_Cancellation_Charges,
+        Pledge_Setup_Charges,
+        Remat_Charges,
+        ReportForHolderInformation,
+        ReportForHolderInformationUniqueID,
+        SLIP,
+        STP_Charges,
+        UnmarkFinancialTransferFlag,
+        UnmarkFinancialTransferFlags,
+        rptVoucherSeriesMaster
+    }
+}
