@@ -1,4 +1,3 @@
-using DatabaseEntities;
 using Microsoft.EntityFrameworkCore;
 
 namespace DataAccessLayer

@@ -1,12 +1,6 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using System.Web;
-using System.Web.Security;
-using System.Web.UI;
-using System.Web.UI.WebControls;
-using System.Web.UI.WebControls.WebParts;
-using System.Web.UI.HtmlControls;
 using DataAccessLayer;
 
 namespace DataAccessLayer

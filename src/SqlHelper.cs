@@ -359,7 +359,7 @@ namespace DataAccessLayer
         /// <param name="params">Parameters</param>
         /// <param name="outParams">Out Paramters</param>
         /// <returns>No. of rows Affected</returns>
-        public int ExecuteStoredProcedure(string strSPName, ref Dictionary<string, object> @params, List<string> outParams)
+        public int ExecuteStoredProcedure(string strSPName, ref Dictionary<string, object> @params, List<string> outParams = null)
         {
             try
             {
