@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Oracle.ManagedDataAccess.Client;
 using Model.Files;
 
-using Helper;
 
 namespace DataAccessLayer.Files
 {

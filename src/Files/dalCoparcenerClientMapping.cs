@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using Model.User;
 using Model.Files;
-using Model.Transaction;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Oracle.ManagedDataAccess.Client;
 

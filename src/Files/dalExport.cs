@@ -7,9 +7,7 @@ using System.Data.Common;
 using Model;
 using Model.Settings;
 using Model.Files;
-using Model.Data;
 using Model.User;
-using Model.Order;
 using Model.Helper;
 
 using Oracle.ManagedDataAccess.Client;

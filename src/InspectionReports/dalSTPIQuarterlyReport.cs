@@ -3,12 +3,10 @@ using System.Linq;
 using System.Text;
 using System.Data;
 
-using System.Data.Odbc;
 using System.Data.SqlClient;
 using ldNSDLDLL;
 using Model.User;
 using System.Threading.Tasks;
-using Model.ReportModel.InspectionReports;
 
 namespace DataAccessLayer.InspectionReports
 {
