@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using Model;
 using Model.Masters;
-using ldNSDLDLL.Class.Helper;
 
 namespace DataAccessLayer.Masters
 {

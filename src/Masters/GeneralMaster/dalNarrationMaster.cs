@@ -5,12 +5,8 @@ using System.Data;
 using System.Data.Common;
 using Oracle.ManagedDataAccess.Client;
 using Model;
-using Model.Masters.AccountingMaster;
 using Model.Masters.GeneralMaster;
-using Model.Masters.DeiligatorMaster;
-using Model.CommonFunctions;
 using Model.User;
-using Model.Transactions;
 
 namespace DataAccessLayer.Masters.GeneralMaster
 {

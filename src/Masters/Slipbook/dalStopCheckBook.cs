@@ -113,7 +113,7 @@ namespace DataAccessLayer.Masters.Slipbook
             CurrentDatabase.AddOutParameter(cmd, "Oresult", DbType.AnsiString, 100);
             CurrentDatabase.AddInParameter(cmd, "Icuact", DbType.AnsiString, string.Empty);
             CurrentDatabase.AddInParameter(cmd, "infirmnumber", DbType.Int32, user.FirmNumber);
-            CurrentDatabase.AddInParameter(cmd, "icclientboid", DbType.Int32, objStopCheque.ClientID);
+            CurrentDatabase.AddInParameter(cmd, "icclientboid", DbType.AnsiString, objStopCheque.ClientID);
             CurrentDatabase.AddInParameter(cmd, "icfilename", DbType.AnsiString, objStopCheque.CFILENAME);
             CurrentDatabase.AddInParameter(cmd, "icdirectory", DbType.AnsiString, user.DBFileDirectory);
 

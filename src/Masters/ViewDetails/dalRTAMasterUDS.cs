@@ -2,13 +2,8 @@ using System;
 using System.Text;
 using System.Data;
 using System.Data.Common;
-using Model.DPModule;
-using Model.MajorClient;
 using Model.Masters;
-using Model.AccountOpening;
-using Model.FeesCharges;
 using Model.Settings;
-using Model.Message;
 using Model.Masters.ViewDetails;
 
 namespace DataAccessLayer.Masters.ViewDetails

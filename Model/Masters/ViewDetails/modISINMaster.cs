@@ -1,0 +1,10 @@
+namespace Model.Masters.ViewDetails
+{
+    /// <summary>
+    /// The ISIN to show.
+    /// </summary>
+    public class modISINMaster
+    {
+        public string CISINCODE { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Model.Masters
+{
+    /// <summary>
+    /// A fee code whose BSDA slabs are saved.
+    /// </summary>
+    public class modFeesCodes
+    {
+        public string CFEESMAINCODE { get; set; }
+    }
+}
