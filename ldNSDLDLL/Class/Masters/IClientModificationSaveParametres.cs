@@ -2,7 +2,7 @@ namespace ldNSDLDLL.Class.Masters
 {
     /// <summary>
     /// The modified details of an account as APC_ClientModification saves them: dates as dd/MM/yyyy,
-    /// flags and numbers as text; FileName (POA links) and iccoparcenerfile (coparceners) name files
+    /// flags and numbers as text; Filename (POA links) and iccoparcenerfile (coparceners) name files
     /// in Filedirectory, the database server's directory.
     /// </summary>
     public class IClientModificationSaveParametres
