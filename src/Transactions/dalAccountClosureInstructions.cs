@@ -7,8 +7,6 @@ using System.Data.Common;
 using Model.Settings;
 using ldNSDLDLL.Class.Reports;
 
-using ldNSDLDLL.Class.Dataset;
-using ldNSDLDLL.Class.Utility;
 
 namespace DataAccessLayer.Transactions
 {

@@ -1,6 +1,5 @@
 using System;
 using Model.Transactions;
-using Model.Reports;
 using Model.User;
 using System.Data;
 using System.Data.Common;

@@ -5,7 +5,6 @@ using Model.User;
 using System.Linq;
 using System.Data;
 using Model.Transactions;
-using DataAccessLayer.Common;
 
 
 namespace DataAccessLayer.Transactions

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Text;
-using Model.MainReports;
 using Model.Settings;
 
 using ldNSDLDLL.Class.Reports;

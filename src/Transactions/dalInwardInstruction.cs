@@ -1,15 +1,12 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using System.Data.OleDb;
 using System.Text;
 using System.Linq;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-using Model.Masters;
 using Model.User;
-using Model.Log;
 using Model.Transactions;
 
 

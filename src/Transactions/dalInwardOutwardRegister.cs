@@ -5,12 +5,12 @@ using Oracle.ManagedDataAccess.Client;
 
 namespace DataAccessLayer.Transactions
 {
-    public class dalInwardOutwardRegister : DALBase
+    public partial class dalInwardOutwardRegister : DALBase
     {
         public string SaveInwardOutwardRegister(modInwardOutwardRegister vmodInwardOutwardRegister)
         {
             int inskount = 0;
-            var cn = DBConnection.OraConnection(DBConnection.getConnectionString(user));
+            dynamic cn = DBConnection.OraConnection(DBConnection.getConnectionString(user));
             cn.Open();
             dynamic trans = cn.BeginTransaction();
             try

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Text;
-using cyleDor;
 using Model;
 using Model.User;
 using Model.Transactions;

@@ -6,6 +6,7 @@ using Model.Transactions;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Text;
 using Model.Settings;
+using Action = Model.Settings.Action;
 
 namespace DataAccessLayer.Transactions
 {

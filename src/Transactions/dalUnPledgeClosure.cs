@@ -2,10 +2,8 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Text;
-using Model.Master;
 using Model.Transactions;
 using Model.User;
-using ldNSDLDLL.Class.Utility;
 using Oracle.ManagedDataAccess.Client;
 using Model.Helper;
 

@@ -3,12 +3,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using System.Data.Common;
-using Model.Transactions.Reconciliation;
 using Model.Transactions.BankReconciliation;
-using ldNSDLDLL.Class.Utility;
-using ldNSDLDLL.Class.Sequence;
-using ldNSDLDLL.Class.MarketMaster;
-using ldNSDLDLL.Class.MarketTransaction.Postings;
 using ldNSDLDLL.Class.Transactions.BankReconciliation;
 namespace DataAccessLayer.Transactions.BankReconciliation
 {

@@ -7,9 +7,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using Model.User;
 using Model.Transactions.BankReconciliation;
-using ldNSDLDLL.Class.Utility;
 using ldNSDLDLL.Class.Transactions.BankReconciliation;
-using ldNSDLDLL.Class.Transactions.Reconciliation;
 
 namespace DataAccessLayer.Transactions.BankReconciliation
 {

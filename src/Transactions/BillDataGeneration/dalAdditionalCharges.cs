@@ -5,7 +5,6 @@ using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Linq;
 using Model.User;
-using Model.Transactions.Bill;
 
 namespace DataAccessLayer.Transactions.BillDataGeneration
 {

@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Model.Transactions.Bill;
 using Model.Transactions.BillDataGeneration;
 using ldNSDLDLL.Class.Transactions.Bill;
 using System.IO;

@@ -3,7 +3,6 @@ using ldNSDLDLL.Class.Transactions.Bill;
 using Model.Helper;
 using Model.Transactions.BillDataGeneration;
 using Model.User;
-using ldNSDLDLL.Class.Dataset;
 using System.Data;
 
 

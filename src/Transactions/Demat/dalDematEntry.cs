@@ -2,12 +2,10 @@ using System;
 using System.Linq;
 using System.Text;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Model.Exceptions;
 using Model.User;
 using System.Data;
 using Model.Transactions.Demat;
 using System.Data.Common;
-using Model.DataWrapper;
 
 namespace DataAccessLayer.Transactions.Demat
 {

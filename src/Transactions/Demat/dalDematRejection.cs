@@ -4,11 +4,9 @@ using System.Text;
 using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Model.Transactions.Demat;
-using Model.Exceptions;
 using Model.User;
 using System.Data.Common;
 using ldNSDLDLL.Class.Reports.MIS;
-using Model.DataWrapper;
 using Model.Helper;
 
 

@@ -1,0 +1,8 @@
+namespace Model.Settings
+{
+    public enum Pledge
+    {
+        Pledge,
+        Verify
+    }
+}
