@@ -6,7 +6,7 @@ namespace Model
     public static class Utilities
     {
         /// <summary>
-        /// How an instruction came in: keyed in on a form (Normal) or imported.
+        /// How an instruction came in; Normal is keyed in on a form.
         /// </summary>
         public enum EntryMethod
         {

@@ -7,8 +7,7 @@ namespace ldNSDLDLL.Class.Reconcile
 {
     /// <summary>
     /// Slip reconciliation: the slips of a period of an instruction kind, status and entry mode, in a
-    /// branch, with the instructions keyed in against each. Runs on OraConnection, the caller's session;
-    /// a failure comes back in the message.
+    /// branch. Runs on OraConnection, the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_SlipReconciliation
     {

@@ -1,0 +1,42 @@
+using DataAccessLayer.Transactions;
+using DataAccessLayer.Transactions.BankReconciliation;
+using ldNSDLDLL.Class.Transactions.BankReconciliation;
+using Xunit;
+
+namespace DataAccessLayer.Tests
+{
+    public class TransactionsTests
+    {
+        [Theory]
+        [InlineData(null, "  ")]
+        [InlineData("   ", "  ")]
+        [InlineData(" A", "A ")]
+        [InlineData("AB", "AB")]
+        public void GetPerfix_PadsTheSerialNumberPrefixToTwo(string vPerfix, string vExpected)
+        {
+            Assert.Equal(vExpected, dalPOAInstructionDetails.getPerfix(vPerfix));
+            Assert.Equal(vExpected, dalPayInInstruction.getPerfix(vPerfix));
+            Assert.Equal(vExpected, dalClientCombinedInstructions.getPerfix(vPerfix));
+        }
+
+        [Theory]
+        [InlineData("Unreconcilied", APC_AutoBankReconciliation.ReconciliationType.Unrecociled)]
+        [InlineData("Reconcilied", APC_AutoBankReconciliation.ReconciliationType.Recociled)]
+        [InlineData("All Records", APC_AutoBankReconciliation.ReconciliationType.All)]
+        [InlineData("UnReconciled", APC_AutoBankReconciliation.ReconciliationType.All)]
+        public void AutoReconciliation_Recotype_ReadsTheAutoScreensChoices(string vChoice, APC_AutoBankReconciliation.ReconciliationType vExpected)
+        {
+            Assert.Equal(vExpected, new dalAutoReconciliation(TestUsers.Create()).Recotype(vChoice));
+        }
+
+        [Theory]
+        [InlineData("UnReconciled", APC_ManualBankReconciliation.ReconciliationType.Unrecociled)]
+        [InlineData("Reconciled", APC_ManualBankReconciliation.ReconciliationType.Recociled)]
+        [InlineData("All", APC_ManualBankReconciliation.ReconciliationType.All)]
+        [InlineData("Unreconcilied", APC_ManualBankReconciliation.ReconciliationType.All)]
+        public void ManualReconcilation_Recotype_ReadsTheManualScreensChoices(string vChoice, APC_ManualBankReconciliation.ReconciliationType vExpected)
+        {
+            Assert.Equal(vExpected, new dalManualReconcilation(TestUsers.Create()).Recotype(vChoice));
+        }
+    }
+}
