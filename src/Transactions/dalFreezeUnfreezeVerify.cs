@@ -70,7 +70,7 @@ namespace DataAccessLayer.Transactions
         {
             string xMessage = string.Empty;
 
-            using (OracleConnection oracleSqlConnObject = (OracleConnection)DBConnection.OraConnection(DBConnection.getConnectionString(user), false))
+            using (OracleConnection oracleSqlConnObject = DBConnection.OraConnection(DBConnection.getConnectionString(user), false))
             {
                 oracleSqlConnObject.Open();
                 OracleCommand oracleCommand = oracleSqlConnObject.CreateCommand();
@@ -92,9 +92,9 @@ namespace DataAccessLayer.Transactions
                     oracleCommand.CommandType = CommandType.Text;
                     oracleCommand.BindByName = true;
                     oracleCommand.ArrayBindCount = vList.Count;
-                    oracleCommand.Parameters.Add(":i_Rowid", (OracleDbType)Enum.Parse((Type)DBConnection.OraDbType(), "Varchar2"), vList.Select(x => x.CROWID).ToArray(), ParameterDirection.Input);
+                    oracleCommand.Parameters.Add(":i_Rowid", Enum.Parse(DBConnection.OraDbType(), "Varchar2"), vList.Select(x => x.CROWID).ToArray(), ParameterDirection.Input);
                     if (vmodFreezeUnfreezeParam.ISVERIFY)
-                        oracleCommand.Parameters.Add(":i_Checker", (OracleDbType)Enum.Parse((Type)DBConnection.OraDbType(), "Varchar2"), vList.Select(x => user.LoginName).ToArray(), ParameterDirection.Input);
+                        oracleCommand.Parameters.Add(":i_Checker", Enum.Parse(DBConnection.OraDbType(), "Varchar2"), vList.Select(x => user.LoginName).ToArray(), ParameterDirection.Input);
                    
                     var iAffectedRows = oracleCommand.ExecuteNonQuery();
                     oracleCommand.Parameters.Clear();

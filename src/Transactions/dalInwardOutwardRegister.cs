@@ -10,7 +10,7 @@ namespace DataAccessLayer.Transactions
         public string SaveInwardOutwardRegister(modInwardOutwardRegister vmodInwardOutwardRegister)
         {
             int inskount = 0;
-            dynamic cn = DBConnection.OraConnection(DBConnection.getConnectionString(user));
+            var cn = DBConnection.OraConnection(DBConnection.getConnectionString(user));
             cn.Open();
             dynamic trans = cn.BeginTransaction();
             try
