@@ -7,7 +7,7 @@ using ldNSDLDLL.Class.Reports.MIS;
 
 namespace DataAccessLayer.MISReports
 {
-    public class dalBSDAReport : DataAccessLayer.ApplicationBase.DALBase
+    public class dalBSDAReport : DALBase
     {
         public dalBSDAReport(Model.User.modUsers oUser)
             : base(oUser)
@@ -53,7 +53,7 @@ namespace DataAccessLayer.MISReports
             }
             catch (Exception ex)
             {
-                Model.ExceptionHandling.Helper.SendException(ex);
+                Helper.SendException(ex);
             }
             return dsData.Tables[0];
         }      

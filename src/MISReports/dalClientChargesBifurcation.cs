@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using DataAccessLayer.ApplicationBase;
 using Model.MISReports;
 using Model.User;
 using ldNSDLDLL.Class.Reports.MIS;
@@ -27,7 +26,7 @@ namespace DataAccessLayer.MISReports
             }
             catch (Exception ex)
             {
-                Model.ExceptionHandling.Helper.SendException(ex);
+                Helper.SendException(ex);
             }
             return dtData;
         }

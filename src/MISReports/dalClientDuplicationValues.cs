@@ -8,7 +8,7 @@ using Model.User;
 
 namespace DataAccessLayer.MISReports
 {
-    public class dalClientDuplicationValues : DataAccessLayer.ApplicationBase.DALBase
+    public class dalClientDuplicationValues : DALBase
     {
         public dalClientDuplicationValues(modUsers oUser): base(oUser) { }
 
@@ -86,7 +86,7 @@ namespace DataAccessLayer.MISReports
             }
             catch (Exception ex)
             {
-                Model.ExceptionHandling.Helper.SendException(ex);
+                Helper.SendException(ex);
             }
             return dsData.Tables[0];
         }
@@ -165,7 +165,7 @@ namespace DataAccessLayer.MISReports
             }
             catch (Exception ex)
             {
-                Model.ExceptionHandling.Helper.SendException(ex);
+                Helper.SendException(ex);
             }
             return dsData.Tables[0];
         }
@@ -287,7 +287,7 @@ namespace DataAccessLayer.MISReports
             }
             catch (Exception ex)
             {
-                Model.ExceptionHandling.Helper.SendException(ex);
+                Helper.SendException(ex);
             }
             return dsData.Tables[0];
         }

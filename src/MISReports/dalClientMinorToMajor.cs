@@ -5,7 +5,7 @@ using ldNSDLDLL.Class.Reports.MIS;
 
 namespace DataAccessLayer.MISReports
 {
-    public class dalClientMinorToMajor : DataAccessLayer.ApplicationBase.DALBase
+    public class dalClientMinorToMajor : DALBase
     {
         public dalClientMinorToMajor(modUsers oUser) : base(oUser) { }
 

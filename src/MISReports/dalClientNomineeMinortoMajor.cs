@@ -5,7 +5,7 @@ using ldNSDLDLL.Class.Reports.MIS;
 
 namespace DataAccessLayer.MISReports
 {
-    public class dalClientNomineeMinortoMajor : DataAccessLayer.ApplicationBase.DALBase
+    public class dalClientNomineeMinortoMajor : DALBase
     {
         public dalClientNomineeMinortoMajor(modUsers oUser) : base(oUser) { }
 

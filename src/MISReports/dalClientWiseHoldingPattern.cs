@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Data;
-using DataAccessLayer.ApplicationBase;
 using Model.MISReports;
 using Model.User;
 using ldNSDLDLL.Class.Reports.MIS;
@@ -39,6 +38,7 @@ namespace DataAccessLayer.MISReports
             string strErrMsg = string.Empty;
 
             APC_ClientWiseHoldingPattern oAPC_ClientWiseHoldingPattern = new APC_ClientWiseHoldingPattern();
+            oAPC_ClientWiseHoldingPattern.OraConnection = CurrentDatabase;
             DataTable dtData = oAPC_ClientWiseHoldingPattern.ClientWiseHoldingPattern(user.LoginName, Model.Helper.EncryptionUtility.Decrypt(user.Password),
                                                                              user.DataString, user.FirmNumber, Convert.ToDateTime(_Param.FromDate), Convert.ToDateTime(_Param.ToDate),
                                                                              _Param.BranchCode, _Param.SortOrder, Convert.ToDecimal(_Param.NQUANTITY), Convert.ToDecimal(_Param.NMARKETVALUE), Convert.ToDecimal(_Param.NHOLDINGPERCENTAGE),
@@ -59,6 +59,7 @@ namespace DataAccessLayer.MISReports
             string strErrMsg = string.Empty;
 
             APC_ScripWiseHoldingPattern oAPC_ScripWiseHoldingPattern = new APC_ScripWiseHoldingPattern();
+            oAPC_ScripWiseHoldingPattern.OraConnection = CurrentDatabase;
             DataTable dtData = oAPC_ScripWiseHoldingPattern.ScripWiseHoldingPattern(user.LoginName, Model.Helper.EncryptionUtility.Decrypt(user.Password), user.DataString, user.FirmNumber,
                                                                            Convert.ToDateTime(_Param.FromDate), Convert.ToDateTime(_Param.ToDate), _Param.BranchCode, _Param.SortOrder, Convert.ToDecimal(_Param.NQUANTITY), Convert.ToDecimal(_Param.NMARKETVALUE), Convert.ToDecimal(_Param.NHOLDINGPERCENTAGE), _Param.HoldingType,
                                                                            user.FiredFrom, ref strErrMsg);

@@ -8,10 +8,7 @@ using System.Net.Mail;
 using Model;
 using Model.Settings;
 using Model.Helper;
-using Model.ClientSearch;
 using Model.User;
-using Model.MainReports;
-using Model.Report;
 using Model.MISReports;
 
 namespace DataAccessLayer.MISReports
@@ -60,7 +57,7 @@ namespace DataAccessLayer.MISReports
                                                  "",
                                                  "",
                                                  user.FiredFrom,
-                                                 out Result);
+                                                 ref Result);
             if (ExceptionFormating.HasError(Result))
                 ExceptionFormating.SendException(Result);
 

@@ -8,10 +8,7 @@ using System.Net.Mail;
 using Model;
 using Model.Settings;
 using Model.Helper;
-using Model.ClientSearch;
 using Model.User;
-using Model.MainReports;
-using Model.Report;
 using Model.MISReports;
 
 

@@ -9,10 +9,7 @@ using Model;
 using Model.MISReports;
 using Model.Settings;
 using Model.Helper;
-using Model.ClientSearch;
 using Model.User;
-using Model.MainReports;
-using Model.Report;
 
 namespace DataAccessLayer.MISReports
 {

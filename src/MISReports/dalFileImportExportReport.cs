@@ -7,7 +7,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 
 using Model;
 using Model.Settings;
-using Model.ClientSearch;
 using Model.Helper;
 using Model.MISReports;
 using Model.User;

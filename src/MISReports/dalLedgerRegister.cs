@@ -7,12 +7,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using Model;
 using Model.Settings;
 using Model.Helper;
-using Model.ClientSearch;
 using Model.User;
-using Model.MainReports;
-using Model.Report;
 using Model.MISReports;
-using ldNSDLDLL.Class.Utility;
 
 namespace DataAccessLayer.MISReports
 {

@@ -8,10 +8,8 @@ using System.Net.Mail;
 using Model;
 using Model.Settings;
 using Model.Helper;
-using Model.ClientSearch;
 using Model.User;
 using Model.MISReports;
-using Model.Report;
 
 namespace DataAccessLayer.MISReports
 {

@@ -4,7 +4,6 @@ using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Model.Helper;
 using Model.User;
-using Model.Transactions.Global;
 
 namespace DataAccessLayer.MISReports
 {

@@ -4,7 +4,6 @@ using Model.User;
 using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Model.Helper;
-using Model.Transactions.Global;
 
 
 namespace DataAccessLayer.MISReports

@@ -3,7 +3,6 @@ using ldNSDLDLL.Class.Reports.MIS;
 using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Model.Helper;
-using Model.Transactions.Global;
 using Model.User;
 
 namespace DataAccessLayer.MISReports.Register

@@ -1,9 +1,6 @@
 using ldNSDLDLL.Class.Reports.MIS;
-using CYLEDOR.BLL;
-using CYLEDOR.Common.DBUtils;
 using Model;
 using Model.Helper;
-using Model.MainReports;
 using Model.MISReports.Register;
 using Model.User;
 using System;
@@ -42,6 +39,7 @@ namespace DataAccessLayer.MISReports.Register
             APC_RematAgeingAnalysis _orMSPCGL501509RematAgingAnalysis = new APC_RematAgeingAnalysis();
 
             _orMSPCGL501509.OraConnection = this.CurrentDatabase;
+            _orMSPCGL501509RematAgingAnalysis.OraConnection = this.CurrentDatabase;
 
             //To store result
             DataTable dtRematAgingResult = new DataTable();

@@ -1,0 +1,20 @@
+using System;
+
+namespace Model.MISReports
+{
+    /// <summary>
+    /// The criteria of the ledger register.
+    /// </summary>
+    public class LedgerRegisterParam
+    {
+        public DateTime FromDate { get; set; }
+        public DateTime ToDate { get; set; }
+        public string FromClientCode { get; set; }
+        public string ToClientCode { get; set; }
+        public string FromName { get; set; }
+        public string ToName { get; set; }
+        public string UDSClients { get; set; }
+        public string BranchCode { get; set; }
+        public int NVOUCHERTYPE { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Model.MISReports
+{
+    /// <summary>
+    /// The criteria of the instructions imported.
+    /// </summary>
+    public class modImportedInstructionsDetails
+    {
+        public DateTime FromDate { get; set; }
+        public DateTime ToDate { get; set; }
+        public string InstructionType { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Model.Settings
+{
+    public enum ActiveInactiveType
+    {
+        Active,
+        InActive
+    }
+}

@@ -1,0 +1,9 @@
+namespace Model.Settings
+{
+    public enum RematRegisterType
+    {
+        Confirmed,
+        Pending,
+        Rejected
+    }
+}

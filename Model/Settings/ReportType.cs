@@ -1,0 +1,11 @@
+namespace Model.Settings
+{
+    public enum ReportType
+    {
+        None,
+        Normal,
+        Pdf,
+        PrinterFriendlyPDF,
+        Txt
+    }
+}

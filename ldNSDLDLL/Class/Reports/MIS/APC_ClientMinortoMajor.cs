@@ -1,0 +1,28 @@
+using System;
+using System.Data;
+using System.Data.Common;
+using Microsoft.Practices.EnterpriseLibrary.Data;
+
+namespace ldNSDLDLL.Class.Reports.MIS
+{
+    /// <summary>
+    /// The minor clients who turn major in a period. Runs on OraConnection, the caller's session; a failure
+    /// comes back in the message.
+    /// </summary>
+    public class APC_ClientMinortoMajor
+    {
+        public Database OraConnection { get; set; }
+
+        public DataTable ClientMinortoMajor(string LoginName, string Password, string DataString, int FirmNumber, string BranchCode,
+                                            DateTime FromDate, DateTime ToDate, string FiredFrom, ref string ErrorMessage)
+        {
+            DbCommand dbCommand = OraConnection.GetStoredProcCommand("dpnsdl.sp_clientminortomajor");
+            OraConnection.AddInParameter(dbCommand, "infirmnumber", DbType.Int32, FirmNumber);
+            OraConnection.AddInParameter(dbCommand, "icbranchcode", DbType.AnsiString, BranchCode);
+            OraConnection.AddInParameter(dbCommand, "idfromdate", DbType.Date, FromDate);
+            OraConnection.AddInParameter(dbCommand, "idtodate", DbType.Date, ToDate);
+            OraConnection.AddInParameter(dbCommand, "icfiredfrom", DbType.AnsiString, FiredFrom);
+            return OraProcedure.ExecuteTable(OraConnection, dbCommand, "cur_out_clientminortomajor", out ErrorMessage);
+        }
+    }
+}
