@@ -11,6 +11,7 @@ namespace ldNSDLDLL.Class.Reports.MIS
     /// </summary>
     public class APC_MakerCheckerReport
     {
+        // The dal parses both enums from the form's criteria by name; no code of the layer names a value.
         public enum InstructionType
         {
             ALL,

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports.MIS
 {
     /// <summary>
-    /// Remat requests by state and age, with their valuation if asked. Runs on OraConnection, the caller's
+    /// Remat requests by state and age, with their valuation if asked. The request type goes to the
+    /// procedure as its number (the remat register numbers it so). Runs on OraConnection, the caller's
     /// session; a failure comes back in the message.
     /// </summary>
     public class APC_RematAgeingAnalysis
@@ -17,7 +18,7 @@ namespace ldNSDLDLL.Class.Reports.MIS
             Rejected,
             Pending,
             Confirmed,
-            Rejection
+            Rejection = Rejected
         }
 
         public Database OraConnection { get; set; }
@@ -31,7 +32,7 @@ namespace ldNSDLDLL.Class.Reports.MIS
             OraConnection.AddInParameter(dbCommand, "infirmnumber", DbType.Int32, FirmNumber);
             OraConnection.AddInParameter(dbCommand, "idfromdate", DbType.Date, FromDate);
             OraConnection.AddInParameter(dbCommand, "idtodate", DbType.Date, ToDate);
-            OraConnection.AddInParameter(dbCommand, "icrequesttype", DbType.AnsiString, RequestType.ToString());
+            OraConnection.AddInParameter(dbCommand, "inrequesttype", DbType.Int32, (int)RequestType);
             OraConnection.AddInParameter(dbCommand, "inpreviousdays", DbType.Int32, PreviousDays);
             OraConnection.AddInParameter(dbCommand, "icfromrtaisindrncode", DbType.AnsiString, FromRtaIsinDrnCode);
             OraConnection.AddInParameter(dbCommand, "ictortaisindrncode", DbType.AnsiString, ToRtaIsinDrnCode);
