@@ -6,23 +6,31 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports.MIS
 {
     /// <summary>
-    /// Demat ageing analysis: the demat requests of a period in a given state, with the days they are
-    /// pending, limited by RTA, ISIN and DRN ranges. Runs on OraConnection, the caller's session; a
-    /// failure comes back in the message.
+    /// Demat requests by state and age: pending, confirmed, rejected and the rest, with their valuation if
+    /// asked. Runs on OraConnection, the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_DematAgeingAnalysis
     {
         public enum DematRequestType
         {
-            RejectedDemat
+            None,
+            Verificaion,
+            Confirmation,
+            Disposal,
+            PENDING,
+            CONFIRMED,
+            REJECTED,
+            RejectedDemat,
+            ALL
         }
 
         public Database OraConnection { get; set; }
 
-        public DataTable DematAgeingAnalysis(string LoginName, string Password, string DataString, int FirmNumber, DateTime FromDate, DateTime ToDate,
-                                             DematRequestType RequestType, int PreviousDays, string FromRtaCode, string ToRtaCode, string FromRtaName,
-                                             string ToRtaName, string FromDRNNumber, string ToDRNNumber, string FromISINCode, string ToISINCode,
-                                             string FiredFrom, ref string ErrorMessage)
+        public DataTable DematAgeingAnalysis(string LoginName, string Password, string DataString, int FirmNumber, DateTime FromDate,
+                                             DateTime ToDate, DematRequestType RequestType, int PreviousDays, string FromRtaIsinDrnCode,
+                                             string ToRtaIsinDrnCode, string FromRtaIsinName, string ToRtaIsinName, string FromDRNNo, string ToDRNNo,
+                                             string FromISINNo, string ToISINNo, string FiredFrom, ref string ErrorMessage,
+                                             DateTime? PeriodDate = null, bool CheckValuation = false)
         {
             DbCommand dbCommand = OraConnection.GetStoredProcCommand("dpnsdl.sp_dematageinganalysis");
             OraConnection.AddInParameter(dbCommand, "infirmnumber", DbType.Int32, FirmNumber);
@@ -30,14 +38,16 @@ namespace ldNSDLDLL.Class.Reports.MIS
             OraConnection.AddInParameter(dbCommand, "idtodate", DbType.Date, ToDate);
             OraConnection.AddInParameter(dbCommand, "icrequesttype", DbType.AnsiString, RequestType.ToString());
             OraConnection.AddInParameter(dbCommand, "inpreviousdays", DbType.Int32, PreviousDays);
-            OraConnection.AddInParameter(dbCommand, "icfromrtacode", DbType.AnsiString, FromRtaCode);
-            OraConnection.AddInParameter(dbCommand, "ictortacode", DbType.AnsiString, ToRtaCode);
-            OraConnection.AddInParameter(dbCommand, "icfromrtaname", DbType.AnsiString, FromRtaName);
-            OraConnection.AddInParameter(dbCommand, "ictortaname", DbType.AnsiString, ToRtaName);
-            OraConnection.AddInParameter(dbCommand, "icfromdrnnumber", DbType.AnsiString, FromDRNNumber);
-            OraConnection.AddInParameter(dbCommand, "ictodrnnumber", DbType.AnsiString, ToDRNNumber);
-            OraConnection.AddInParameter(dbCommand, "icfromisincode", DbType.AnsiString, FromISINCode);
-            OraConnection.AddInParameter(dbCommand, "ictoisincode", DbType.AnsiString, ToISINCode);
+            OraConnection.AddInParameter(dbCommand, "icfromrtaisindrncode", DbType.AnsiString, FromRtaIsinDrnCode);
+            OraConnection.AddInParameter(dbCommand, "ictortaisindrncode", DbType.AnsiString, ToRtaIsinDrnCode);
+            OraConnection.AddInParameter(dbCommand, "icfromrtaisinname", DbType.AnsiString, FromRtaIsinName);
+            OraConnection.AddInParameter(dbCommand, "ictortaisinname", DbType.AnsiString, ToRtaIsinName);
+            OraConnection.AddInParameter(dbCommand, "icfromdrnno", DbType.AnsiString, FromDRNNo);
+            OraConnection.AddInParameter(dbCommand, "ictodrnno", DbType.AnsiString, ToDRNNo);
+            OraConnection.AddInParameter(dbCommand, "icfromisinno", DbType.AnsiString, FromISINNo);
+            OraConnection.AddInParameter(dbCommand, "ictoisinno", DbType.AnsiString, ToISINNo);
+            OraConnection.AddInParameter(dbCommand, "idperioddate", DbType.Date, PeriodDate);
+            OraConnection.AddInParameter(dbCommand, "iccheckvaluation", DbType.AnsiString, CheckValuation ? "Y" : "N");
             OraConnection.AddInParameter(dbCommand, "icfiredfrom", DbType.AnsiString, FiredFrom);
             return OraProcedure.ExecuteTable(OraConnection, dbCommand, "cur_out_dematageinganalysis", out ErrorMessage);
         }
