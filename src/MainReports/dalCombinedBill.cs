@@ -8,7 +8,6 @@ using Model.Settings;
 using Model.User;
 using ldNSDLDLL.Class.Reports;
 using ldNSDLDLL.Class.Utility;
-using ldNSDLDLL.Class.General;
 
 #endregion
 #region dalCombinedBill

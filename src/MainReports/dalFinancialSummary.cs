@@ -5,10 +5,8 @@ using System.Data;
 using Model.User;
 using Model;
 using Model.Helper;
-using Model.AdminUtilities;
 using Model.MainReports;
 using Model.Settings;
-using ldNSDLDLL.Class.CommonFunction;
  
 
 namespace DataAccessLayer.MainReports

@@ -8,9 +8,7 @@ using System.Data;
 using Model.User;
 using Model;
 using Model.Helper;
-using Model.AdminUtilities;
 using Model.Settings;
-using ldNSDLDLL.Class.CommonFunction;
 namespace DataAccessLayer.MainReports
 {
     public class dalGSTTaxPayable : DALBase

@@ -8,7 +8,6 @@ using Model.User;
 using Model;
 using Model.Helper;
 using Model.Settings;
-using Model.AdminUtilities;
 using Model.MainReports;
 namespace DataAccessLayer.MainReports
 {

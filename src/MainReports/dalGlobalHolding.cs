@@ -1,13 +1,11 @@
 using System;
 using System.Data.Common;
 using System.Data;
-using ldNSDLDLL.Class.CommonFunction;
 using ldNSDLDLL.Class.Reports;
 
 using Model;
 using Model.MainReports;
 using Model.User;
-using Model.AdminUtilities;
 namespace DataAccessLayer.MainReports
 {
      public class dalGlobalHolding: DALBase

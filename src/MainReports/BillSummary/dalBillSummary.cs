@@ -4,8 +4,6 @@ using ldNSDLDLL.Class;
 using System.Data.Common;
 using Model.User;
 using Model.MainReports.BillSummary;
-using Model.MainReports.AccountDetails;
-using Model.UserClients;
 using Model.Settings;
 using Oracle.ManagedDataAccess.Client;
 using ldNSDLDLL;

@@ -6,7 +6,6 @@ using Model.MainReports;
 using ldNSDLDLL.Class.Reports;
 using Model.Helper;
 using Model.Settings;
-using Model.AccountTransactions;
 using Model.Transactions;
 using Oracle.ManagedDataAccess.Client;
 using System.Data.Common;

@@ -4,22 +4,12 @@ using System.Text;
 using System.Data;
 using System.Data.Common;
 using Oracle.ManagedDataAccess.Client;
-using MKDLBASE = NDAL.Helper;
 using DataAccessLayer;
 using Model;
 using Model.Helper;
 using Model.User;
-using Model.Transaction;
-using Model.Masters;
-using Model.Security;
-using Model.Report;
-using Model.Statements;
 using Model.MainReports;
-using ConfigSetting = Model.Helper.ConfigSetting;
-using ConstantKeyValues = Model.Helper.ConstantKeyValues;
-using Model.Transaction.LangingBranch;
 using ldNSDLDLL.Class.Reports;
-using ldNSDLDLL.Class.Accounts;
 using Model.MainReports.HoldingStatment;
 
 namespace DataAccessLayer.MainReports.HoldingStatment

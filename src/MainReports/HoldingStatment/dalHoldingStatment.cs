@@ -2,20 +2,14 @@ using System;
 using System.Data;
 using System.Data.Common;
 using Oracle.ManagedDataAccess.Client;
-using MKDLBASE = NDAL.Helper;
 using DataAccessLayer;
 using Model;
 using Model.Helper;
 using Model.User;
-using Model.Masters;
 using Model.MainReports;
-using Model.Report;
-using Model.Statements;
-using ConfigSetting = Model.Helper.ConfigSetting;
 using Model.MainReports.HoldingStatment;
 using ldNSDLDLL.Class.Reports;
 using ldNSDLDLL.Class.Utility;
-using ConstantKeyValues = Model.Helper.ConstantKeyValues;
 namespace DataAccessLayer.MainReports.HoldingStatment
 {
     public class dalHoldingStatment : DALBase

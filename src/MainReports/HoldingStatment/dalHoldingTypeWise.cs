@@ -4,21 +4,13 @@ using System.Text;
 using System.Data;
 using System.Data.Common;
 using Oracle.ManagedDataAccess.Client;
-using MKDLBASE = NDAL.Helper;
 using DataAccessLayer;
 using Model;
 using Model.Helper;
 using Model.User;
-using Model.Security;
 using Model.MainReports;
 using Model.MainReports.HoldingStatment;
-using Model.Masters;
-using Model.Report;
-using Model.Statements;
-using ConfigSetting = Model.Helper.ConfigSetting;
-using ConstantKeyValues = Model.Helper.ConstantKeyValues;
 using ldNSDLDLL.Class.Reports;
-using ldNSDLDLL.Class.Reports.Main;
 using ldNSDLDLL.Class.Utility;
 
 

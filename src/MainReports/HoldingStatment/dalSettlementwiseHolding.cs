@@ -2,18 +2,12 @@ using System;
 using System.Data;
 using System.Data.Common;
 using Oracle.ManagedDataAccess.Client;
-using MKDLBASE = NDAL.Helper;
 using DataAccessLayer;
 using Model;
 using Model.Helper;
 using Model.User;
 using Model.MainReports;
 using Model.MainReports.HoldingStatment;
-using Model.Masters;
-using Model.Report;
-using Model.Statements;
-using ConfigSetting = Model.Helper.ConfigSetting;
-using ConstantKeyValues = Model.Helper.ConstantKeyValues;
 
 
 namespace DataAccessLayer.MainReports.HoldingStatment

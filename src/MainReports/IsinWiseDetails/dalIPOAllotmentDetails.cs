@@ -2,17 +2,11 @@ using System;
 using System.Data;
 using System.Data.Common;
 using Oracle.ManagedDataAccess.Client;
-using MKDLBASE = NDAL.Helper;
 using DataAccessLayer;
 using Model;
 using Model.Helper;
 using Model.User;
-using Model.Masters;
 using Model.MainReports.IsinWiseDetails;
-using Model.Report;
-using Model.Statements;
-using ConfigSetting = Model.Helper.ConfigSetting;
-using ConstantKeyValues = Model.Helper.ConstantKeyValues;
 using ldNSDLDLL.Class.Reports;
 using ldNSDLDLL.Class.Utility;
 
@@ -30,6 +24,7 @@ namespace DataAccessLayer.MainReports.IsinWiseDetails
 
 
             APC_IPOAllotmentDetails obj = new APC_IPOAllotmentDetails();
+            obj.OraConnection = CurrentDatabase;
 
             dtbl = obj.ISINIPOAllotmentDetails(user.LoginName, Model.Helper.EncryptionUtility.Decrypt(user.Password), user.DataString, Convert.ToDateTime(modParam.FromDate), Convert.ToDateTime(modParam.ToDate), user.FirmNumber, user.FiredFrom, out strResult);
 
@@ -51,6 +46,7 @@ namespace DataAccessLayer.MainReports.IsinWiseDetails
 
 
             APC_IPOAllotmentDetails obj = new APC_IPOAllotmentDetails();
+            obj.OraConnection = CurrentDatabase;
 
             dtbl = obj.IPOAllotmentDetails(user.LoginName, Model.Helper.EncryptionUtility.Decrypt(user.Password), user.DataString, Convert.ToDateTime(modParam.FromDate), Convert.ToDateTime(modParam.ToDate), modParam.CISINCODE, user.FirmNumber, user.FiredFrom, out strResult);
 

@@ -2,17 +2,11 @@ using System;
 using System.Data;
 using System.Data.Common;
 using Oracle.ManagedDataAccess.Client;
-using MKDLBASE = NDAL.Helper;
 using DataAccessLayer;
 using Model;
 using Model.Helper;
 using Model.User;
-using Model.Masters;
 using Model.MainReports.IsinWiseDetails;
-using Model.Report;
-using Model.Statements;
-using ConfigSetting = Model.Helper.ConfigSetting;
-using ConstantKeyValues = Model.Helper.ConstantKeyValues;
 using ldNSDLDLL.Class.Reports;
 using ldNSDLDLL.Class.Utility;
 

@@ -1,0 +1,16 @@
+using System;
+
+namespace Model.MainReports.BillSummary
+{
+    /// <summary>
+    /// The criteria of the scheme-wise (fees code-wise) bill summary.
+    /// </summary>
+    public class SchemeWiseBillSummaryParam : ReportBase
+    {
+        public bool ISBILLDATE { get; set; }
+
+        public DateTime DBILLDATE { get; set; }
+
+        public string CFEESCODE { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Model.MainReports
+{
+    /// <summary>
+    /// The criteria of the client-wise financial summary.
+    /// </summary>
+    public class modFinancialSummaryParam : ReportBase
+    {
+        public DateTime DHOLDINGDATE { get; set; }
+
+        public DateTime DCLOSINGDATE { get; set; }
+
+        public bool ISHOLDINGVALUATION { get; set; }
+
+        public bool ISSHOWACCOUNTDETAILS { get; set; }
+
+        public bool ISEXCLUDEZERO { get; set; }
+    }
+}

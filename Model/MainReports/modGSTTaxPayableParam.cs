@@ -1,0 +1,9 @@
+namespace Model.MainReports
+{
+    /// <summary>
+    /// The criteria of the GST tax payable report: the period.
+    /// </summary>
+    public class modGSTTaxPayableParam : ReportBase
+    {
+    }
+}
