@@ -5,11 +5,13 @@ namespace Model.MainReports
     /// <summary>
     /// The criteria of the journal register: the voucher dates and numbers, the filter and the sort order.
     /// </summary>
-    public class modJournalRegisterCriteria : ReportBase
+    public class modJournalRegisterCriteria
     {
         public DateTime? DFROMJVDATE { get; set; }
 
         public DateTime? DTOJVDATE { get; set; }
+
+        public string BranchCode { get; set; }
 
         public string CFROMJVCODE { get; set; }
 
