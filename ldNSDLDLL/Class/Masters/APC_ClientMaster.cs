@@ -6,7 +6,9 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Masters
 {
     /// <summary>
-    /// The client master: a page of clients from a row on, filtered on a field, or those of a range of branches, families, groups, clients and opening dates, in the table ClientMaster. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The client master: a page of clients from a row on, filtered on a field, or those of a range of branches,
+    /// families, groups, clients and opening dates, in the table ClientMaster. Runs on OraConnection, the caller's
+    /// session; a failure comes back in the message.
     /// </summary>
     public class APC_ClientMaster
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Masters
 {
     /// <summary>
-    /// The courier master: the couriers, or those serving a range of clients. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The courier master: the couriers, or those serving a range of clients. Runs on OraConnection, the caller's
+    /// session; a failure comes back in the message.
     /// </summary>
     public class APC_CourierMaster
     {

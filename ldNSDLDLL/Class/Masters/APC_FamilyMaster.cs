@@ -6,7 +6,9 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Masters
 {
     /// <summary>
-    /// The family master: a page of families from a row on, filtered on a field, or those of a range of clients. The message comes back in FamilyMaster_ErrorMessage. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The family master: a page of families from a row on, filtered on a field, or those of a range of clients. The
+    /// message comes back in FamilyMaster_ErrorMessage. Runs on OraConnection, the caller's session; a failure comes
+    /// back in the message.
     /// </summary>
     public class APC_FamilyMaster
     {

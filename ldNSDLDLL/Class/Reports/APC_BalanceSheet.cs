@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The balance sheet of the financial year up to a date. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The balance sheet of the financial year up to a date. Runs on OraConnection, the caller's session; a failure
+    /// comes back in the message.
     /// </summary>
     public class APC_BalanceSheet
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The bank reconciliation of a bank account as on a date: the book's entries and the bank's. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The bank reconciliation of a bank account as on a date: the book's entries and the bank's. Runs on
+    /// OraConnection, the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_BankReconciliation
     {

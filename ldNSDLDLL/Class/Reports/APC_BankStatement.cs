@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The statement of a bank account for a period. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The statement of a bank account for a period. Runs on OraConnection, the caller's session; a failure comes
+    /// back in the message.
     /// </summary>
     public class APC_BankStatement
     {

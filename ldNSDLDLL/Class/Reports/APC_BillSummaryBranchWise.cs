@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The bill summary of a period, branch-wise, for a range of clients. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The bill summary of a period, branch-wise, for a range of clients. Runs on OraConnection, the caller's
+    /// session; a failure comes back in the message.
     /// </summary>
     public class APC_BillSummaryBranchWise
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The bill summary client-wise, of a bill date or of a period, billed or unbilled. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The bill summary client-wise, of a bill date or of a period, billed or unbilled. Runs on OraConnection, the
+    /// caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_BillSummaryClientWise
     {

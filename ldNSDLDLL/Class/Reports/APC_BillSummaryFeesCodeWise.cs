@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The bill summary by fees code (scheme), of a bill date or of a period. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The bill summary by fees code (scheme), of a bill date or of a period. Runs on OraConnection, the caller's
+    /// session; a failure comes back in the message.
     /// </summary>
     public class APC_BillSummaryFeesCodeWise
     {

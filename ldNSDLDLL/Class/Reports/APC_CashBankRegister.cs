@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The cash and bank register of an account for a period. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The cash and bank register of an account for a period. Runs on OraConnection, the caller's session; a failure
+    /// comes back in the message.
     /// </summary>
     public class APC_CashBankRegister
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The holding of a range of clients by customer category, between two dates. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The holding of a range of clients by customer category, between two dates. Runs on OraConnection, the caller's
+    /// session; a failure comes back in the message.
     /// </summary>
     public class APC_CategoryWiseHolding : Utility.APC_Connection
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The clients' bill (statement of charges) of a bill date, with what the form asks it to print. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The clients' bill (statement of charges) of a bill date, with what the form asks it to print. Runs on
+    /// OraConnection, the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_ClientBill
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The clients' combined bill (bill, transactions and ledger) for a period, or their passbook. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The clients' combined bill (bill, transactions and ledger) for a period, or their passbook. Runs on
+    /// OraConnection, the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_ClientCombinedBill
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The bill summary of a period for a range of clients, by client or by family. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The bill summary of a period for a range of clients, by client or by family. Runs on OraConnection, the
+    /// caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_ClientWiseBillSummary
     {

@@ -6,7 +6,9 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The clients' holding, transactions and finance in one report: each part only if asked, the finance part limited by a condition on the balance. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The clients' holding, transactions and finance in one report: each part only if asked, the finance part
+    /// limited by a condition on the balance. Runs on OraConnection, the caller's session; a failure comes back in
+    /// the message.
     /// </summary>
     public class APC_ClientWiseCombined_HTF
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The clients' financial status for a period: ledger balance and, if asked, the holding's value. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The clients' financial status for a period: ledger balance and, if asked, the holding's value. Runs on
+    /// OraConnection, the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_ClientWiseFinancialStatus
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The interest on the clients' debit balances over a period. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The interest on the clients' debit balances over a period. Runs on OraConnection, the caller's session; a
+    /// failure comes back in the message.
     /// </summary>
     public class APC_ClientWiseInterestCalculation
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The holding summed by family as on a date, or at the closing rates of a second date. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The holding summed by family as on a date, or at the closing rates of a second date. Runs on OraConnection,
+    /// the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_FamilyWiseHoldingSummary
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The firm's global holding as on a date, valued at the closing rates of another date. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The firm's global holding as on a date, valued at the closing rates of another date. Runs on OraConnection,
+    /// the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_GlobalHolding
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The group-wise trial balance of a period: a row per account group (CGROUPCODE, CACCOUNTGROUPTYPE). Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The group-wise trial balance of a period: a row per account group (CGROUPCODE, CACCOUNTGROUPTYPE). Runs on
+    /// OraConnection, the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_GroupwiseTrialBalance
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The holding by holding type (free, pledged, locked in...) as on a date, valued at a market date if given. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The holding by holding type (free, pledged, locked in...) as on a date, valued at a market date if given. Runs
+    /// on OraConnection, the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_HoldingTypeWise
     {

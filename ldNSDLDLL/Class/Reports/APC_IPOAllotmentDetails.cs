@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The IPO allotments of a period: the ISINs allotted, and the allotments of one ISIN. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The IPO allotments of a period: the ISINs allotted, and the allotments of one ISIN. Runs on OraConnection, the
+    /// caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_IPOAllotmentDetails
     {

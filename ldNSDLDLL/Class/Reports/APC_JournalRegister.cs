@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The journal register: the journal vouchers of a period, of a range of numbers and of one kind. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The journal register: the journal vouchers of a period, of a range of numbers and of one kind. Runs on
+    /// OraConnection, the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_JournalRegister
     {

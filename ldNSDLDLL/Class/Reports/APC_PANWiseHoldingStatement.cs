@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The holding statement of the accounts of the PANs given, for a period. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The holding statement of the accounts of the PANs given, for a period. Runs on OraConnection, the caller's
+    /// session; a failure comes back in the message.
     /// </summary>
     public class APC_PANWiseHoldingStatement
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The pledges of a period, client-wise (the pledgor's range) or pledgee-wise (the pledgee's range). Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The pledges of a period, client-wise (the pledgor's range) or pledgee-wise (the pledgee's range). Runs on
+    /// OraConnection, the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_PledgeInformation
     {

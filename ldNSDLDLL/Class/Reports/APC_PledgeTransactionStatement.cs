@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The pledge transactions of a period for a range of clients. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The pledge transactions of a period for a range of clients. Runs on OraConnection, the caller's session; a
+    /// failure comes back in the message.
     /// </summary>
     public class APC_PledgeTransactionStatement
     {

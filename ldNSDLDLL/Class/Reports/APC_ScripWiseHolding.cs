@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The holding ISIN-wise: the ISINs held as on a date, and the holders of each for a range of clients. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The holding ISIN-wise: the ISINs held as on a date, and the holders of each for a range of clients. Runs on
+    /// OraConnection, the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_ScripWiseHolding
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The transactions ISIN-wise: the ISINs transacted in a period, and the transactions of each for a range of clients. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The transactions ISIN-wise: the ISINs transacted in a period, and the transactions of each for a range of
+    /// clients. Runs on OraConnection, the caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_ScripWiseTransaction
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The holding by settlement for a market and a range of settlements and clients. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The holding by settlement for a market and a range of settlements and clients. Runs on OraConnection, the
+    /// caller's session; a failure comes back in the message.
     /// </summary>
     public class APC_SettlementWiseHolding
     {

@@ -6,7 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports
 {
     /// <summary>
-    /// The trial balance of a period, in summary or by account. Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// The trial balance of a period, in summary or by account. Runs on OraConnection, the caller's session; a
+    /// failure comes back in the message.
     /// </summary>
     public class APC_TrialBalance
     {
