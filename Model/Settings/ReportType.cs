@@ -5,7 +5,13 @@ namespace Model.Settings
         None,
         Normal,
         Pdf,
+        Txt,
         PrinterFriendlyPDF,
-        Txt
+        REPORTCLIENT,
+        REPORTFAMILY,
+        PERIODIC,
+        PASSBOOK,
+        StatementOfCharge,
+        AnnualReportFormat
     }
 }
