@@ -17,7 +17,7 @@ namespace DataAccessLayer
     {
         public static String MessageInfo;
 
-        public static Object OraConnection(string ConnectionString, bool FireEvent = false)
+        public static dynamic OraConnection(string ConnectionString, bool FireEvent = false)
         {
             try
             {
@@ -52,7 +52,7 @@ namespace DataAccessLayer
             }
         }
 
-        public static Object OraDbType()
+        public static dynamic OraDbType()
         {
             Object loOracleEnum;
             loOracleEnum = typeof(OracleDbType);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Model;
-using Model.Account;
 using Model.Utility;
 
 namespace DataAccessLayer.Utility

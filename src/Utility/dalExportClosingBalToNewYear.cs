@@ -5,8 +5,6 @@ using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Model.Utility;
-using Model.Master;
-using Model.Transactions;
 using Model.User;
 namespace DataAccessLayer.Utility
 {

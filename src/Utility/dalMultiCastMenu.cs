@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Model.User;
-using Model.TablesSchema;
 using Model.Utility;
 using Model.Helper;
 using System.Text;

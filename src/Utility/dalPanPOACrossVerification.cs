@@ -4,7 +4,6 @@ using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Model;
 using Model.User;
-using Model.TablesSchema;
 using Model.Utility;
 using Model.Helper;
 using Model.Settings;

@@ -11,7 +11,7 @@ namespace DataAccessLayer.Utility
 {
     public class dalReportNotes : DALBase
     {
-        public dalReportNotes(User.modUsers user)
+        public dalReportNotes(Model.User.modUsers user)
             : base(user)
         { }
         public DataTable getReportsNotes()
@@ -28,7 +28,7 @@ namespace DataAccessLayer.Utility
             }
             catch (Exception ex)
             {
-                Model.Utility.Helper.SendException(ex);
+                Helper.SendException(ex);
             }
             return dsTemp.Tables[0];
         }
@@ -60,14 +60,14 @@ namespace DataAccessLayer.Utility
                 CurrentDatabase.AddInParameter(cmd, "ICHNOTE6", DbType.AnsiString, notes.ICHNOTE6);
                 CurrentDatabase.AddInParameter(cmd, "ICTNOTE6", DbType.AnsiString, notes.ICTNOTE6);
                 CurrentDatabase.AddInParameter(cmd, "ICBNOTE6", DbType.AnsiString, notes.ICBNOTE6);
-                Result = Model.Utility.Helper.BeginTran(
+                Result = Helper.BeginTran(
                     CurrentDatabase,
                     cmd,
                     () => { Result = Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "ORESULT")); return Result; });
             }
             catch (Exception ex)
             {
-                Model.Utility.Helper.SendException(ex);
+                Helper.SendException(ex);
             }
             return Result.Trim();
         }

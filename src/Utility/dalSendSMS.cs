@@ -1,10 +1,7 @@
 using Model.User;
 using Model.Utility;
 using System.Data.Common;
-using Utility.BAL;
 using Model;
-using Utility.DAL;
-using STKAlert;
 using System.ServiceModel;
 
 namespace DataAccessLayer.Utility

@@ -6,19 +6,10 @@ using System.Data;
 using System.Transactions;
 using System.Data.SqlClient;
 using Model;
-using Microsoft.Practices.EnterpriseLibrary.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Model.Master;
-using Model.Master.ListingMaster;
 using Model.Utility;
-using Model.Utility.Backup;
-using Model.Utility.AdminReports;
-using Model.Masters;
-using Model.Transaction;
-using Model.UCIC;
 using Model.User;
 using Model.Utility.Addon;
-using Model.Surveillance;
 
 namespace DataAccessLayer.Utility.Addon
 {

@@ -5,19 +5,12 @@ using System.Transactions;
 using System.Data.SqlClient;
 
 using Model;
-using Model.Master;
-using Model.Master.ListingMaster;
-using Model.Global;
-using Model.Transaction;
 using Model.MainReports;
-using Model.Utility.AdminReports;
 using Model.Utility;
 using Model.Utility.Addon;
-using Model.UCIC;
 using Model.User;
 using Model.Helper;
 
-using Microsoft.Practices.EnterpriseLibrary.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 

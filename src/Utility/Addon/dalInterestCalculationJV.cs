@@ -6,16 +6,10 @@ using System.Data.SqlClient;
 
 using Model;
 using Model.MainReports;
-using Model.Master;
-using Model.Master.ListingMaster;
-using Model.Global;
-using Model.Transaction;
 using Model.Utility;
 using Model.Utility.Addon;
-using Model.UCIC;
 using Model.User;
 
-using Microsoft.Practices.EnterpriseLibrary.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 using ldNSDLDLL.Class.Utility;
