@@ -234,7 +234,7 @@ namespace DataAccessLayer.Utility
                 oraCmd.CommandText = oraCmd.CommandText + "" +
                                      " and t.cclientboid = :i_cclientboid";
 
-                oraCmd.ArrayBindCount = vmodSendEmail.Select(x => x.CCLIENTBOID).Distinct().Count();
+                oraCmd.ArrayBindCount = vmodSendEmail.Select(x => x.CCLIENTBOID).Count();
 
                 oraCmd.Parameters.Add(":i_demailsenddate", Enum.Parse(DBConnection.OraDbType(), "Date"), vmodSendEmail.Select(x => x.DSENDDATE).ToArray(), System.Data.ParameterDirection.Input);
 
