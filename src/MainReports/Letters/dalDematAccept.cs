@@ -6,7 +6,6 @@ using System.Data.Common;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-using DataAccessLayer.DataAccessLayer;
 
 using Model.User;
 using Model.MainReports.Letters;

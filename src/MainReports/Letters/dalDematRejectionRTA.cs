@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using Model.User;
-using DataAccessLayer.General;
 using Model.MainReports;
 using Model;
 using Model.MainReports.Letters;

@@ -3,10 +3,8 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using Model.User;
-using DataAccessLayer.General;
 using Model.MainReports;
 using Model;
-using Model.MainReports.ListingReports;
 using Model.MainReports.Letters;
 
 namespace DataAccessLayer.MainReports.Letters

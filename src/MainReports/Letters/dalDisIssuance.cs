@@ -3,13 +3,9 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using Model.User;
-using DataAccessLayer.General;
 using Model.MainReports;
 using Model;
 using Model.MainReports.Letters;
-using DataAccessLayer.DataMapping;
-using DataAccessLayer.CommonReports;
-using Model.Masters;
 
 namespace DataAccessLayer.MainReports.Letters
 {

@@ -57,7 +57,7 @@ namespace DataAccessLayer.MainReports.Masters
                 else if (!string.IsNullOrWhiteSpace(vmodFeesCodeReport.FromName) && !string.IsNullOrWhiteSpace(vmodFeesCodeReport.ToName))
                     SbSQL.Append(string.Format(" and Trim(c.cclientname) >='{0}' and Trim(c.cclientname) <='{1}'", EscapeSqlLiteral(vmodFeesCodeReport.FromName), EscapeSqlLiteral(vmodFeesCodeReport.ToName)));
                 if (user.IsBranchLogin)
-                    SbSQL.Append(GetBranchQuery("tblclmast"));
+                    SbSQL.Append(GetBranchQuery("c"));
 
                 ds = CurrentDatabase.ExecuteDataSet(CurrentDatabase.GetSqlStringCommand(Convert.ToString(SbSQL)));
             }

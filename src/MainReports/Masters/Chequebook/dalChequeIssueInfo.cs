@@ -47,7 +47,7 @@ namespace DataAccessLayer.MainReports.Masters.Chequebook
                 sbQuery.Append("union all");
                 sbQuery.Append("  select cpoaid as cboid, cpoaname, ' ' As CBRANCHCODE, ' ' As CFAMILYCODE");
                 sbQuery.Append("   from tblpoa");
-                sbQuery.Append("   Where nFirmnumber = 2)");
+                sbQuery.AppendFormat("   Where nFirmnumber = {0})", user.FirmNumber);
 
                 sbQuery.Append(" Select nbooknumber,");
                 sbQuery.Append("    To_Char(DISSUEDON, 'dd/MM/yyyy') as DISSUEDON,");

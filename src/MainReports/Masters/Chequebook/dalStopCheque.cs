@@ -49,7 +49,7 @@ namespace DataAccessLayer.MainReports.Masters.Chequebook
                 SbSQL.Append("                CSLIPBOOKTAG) BOOKTYPE, ");
                 SbSQL.Append("         dstopdate, ");
                 SbSQL.Append("         cclientboid,");
-                SbSQL.Append("         dpnsdl.fnchkvalue('Clmast', 2, cclientboid) As cClientName, ");
+                SbSQL.AppendFormat("         dpnsdl.fnchkvalue('Clmast', {0}, cclientboid) As cClientName, ", user.FirmNumber);
                 SbSQL.Append("         nstartchequeno, ");
                 SbSQL.Append("         nendchequeno, ");
                 SbSQL.Append("         cremarks, ");

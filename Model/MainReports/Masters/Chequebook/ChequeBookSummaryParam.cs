@@ -1,0 +1,9 @@
+namespace Model.MainReports.Masters.Chequebook
+{
+    /// <summary>
+    /// Criteria of the slip book inward summary.
+    /// </summary>
+    public class ChequeBookSummaryParam : ReportBase
+    {
+    }
+}

@@ -1,0 +1,27 @@
+using System.Data;
+using System.Data.Common;
+using Microsoft.Practices.EnterpriseLibrary.Data;
+
+namespace ldNSDLDLL.Class.Reports
+{
+    /// <summary>
+    /// The accounts' opening balances of a financial year, by account code or name range or UDS list.
+    /// Runs on OraConnection, the caller's session; a failure comes back in the message.
+    /// </summary>
+    public class APC_OpeningBalance
+    {
+        public Database OraConnection { get; set; }
+
+        public DataTable OpeningBalance(string LoginName, string Password, string DataString, int FirmNumber,
+                                        string FromClientCode, string ToClientCode, string FromClientName, string ToClientName, string UDSClients,
+                                        string FinancialYear, string FiredFrom, ref string ErrorMessage)
+        {
+            DbCommand dbCommand = OraConnection.GetStoredProcCommand("dpnsdl.sp_openingbalance");
+            OraConnection.AddInParameter(dbCommand, "infirmnumber", DbType.Int32, FirmNumber);
+            ClientRange.AddInParameters(OraConnection, dbCommand, FromClientCode, ToClientCode, FromClientName, ToClientName, UDSClients);
+            OraConnection.AddInParameter(dbCommand, "icfinancialyear", DbType.AnsiString, FinancialYear);
+            OraConnection.AddInParameter(dbCommand, "icfiredfrom", DbType.AnsiString, FiredFrom);
+            return OraProcedure.ExecuteTable(OraConnection, dbCommand, "cur_out_openingbalance", out ErrorMessage);
+        }
+    }
+}
