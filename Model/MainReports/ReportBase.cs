@@ -5,7 +5,7 @@ namespace Model.MainReports
 {
     /// <summary>
     /// The criteria every report form carries: the period, the report's name and type, and the range of
-    /// branches, families, groups and clients it covers. The reports' own criteria derive from it.
+    /// branches, families, groups, clients and RTA/ISIN/DRN it covers. The reports' own criteria derive from it.
     /// </summary>
     public class ReportBase
     {
@@ -52,5 +52,18 @@ namespace Model.MainReports
         public DateTime? BounceEmailFromDate { get; set; }
 
         public DateTime? BounceEmailToDate { get; set; }
+
+        public string FromRtaIsinDrnCode { get; set; }
+
+        public string ToRtaIsinDrnCode { get; set; }
+
+        public string FromRtaIsinName { get; set; }
+
+        public string ToRtaIsinName { get; set; }
+
+        /// <summary>
+        /// The RTAs, ISINs or DRNs picked one by one on the form.
+        /// </summary>
+        public string UDSRTA { get; set; }
     }
 }
