@@ -6,10 +6,8 @@ using System.Data.Odbc;//Managed DataProvider for ODBC
 using System.Data.SqlClient;//Managed DataProvider for SQl SERVER
 using Microsoft.Practices.EnterpriseLibrary.Data;// UsING v4.0 OF MSENTERPRISELIBRARY DATA ACCESS
 using Model.Transactions;
-using Model.Others;
 using System.Text;
 using Model.Settings;
-using Model.Holding;
 
 namespace DataAccessLayer
 {

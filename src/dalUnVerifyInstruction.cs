@@ -11,7 +11,6 @@ using Model;
 using DataAccessLayer;
 using Model.Transactions;
 using Model.User;
-using DataAccessLayer.Masters;
 
 #endregion
 

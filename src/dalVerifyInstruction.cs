@@ -7,7 +7,6 @@ using System.Data.Common;
 using System.Text;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Linq;
-using SixDigitPatch.Helper;
 
 namespace DataAccessLayer
 {
