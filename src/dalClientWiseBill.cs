@@ -14,7 +14,7 @@ namespace DataAccessLayer
 {
     public class dalClientWiseBill : DALBase
     {
-        public dalClientWiseBill(User.modUsers oUser)
+        public dalClientWiseBill(Model.User.modUsers oUser)
             : base(oUser)
         {
 

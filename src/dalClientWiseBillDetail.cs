@@ -1,10 +1,8 @@
 using System;
-using ldNSDLDLL.Class.CommonFunction;
 using Model;
 using Model.Helper;
 using Model.User;
 using Model.Settings;
-using Model.AdminUtilities;
 using System.Data.Common;
 using System.Data;
 using System.Text;

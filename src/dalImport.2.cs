@@ -6,15 +6,13 @@ using System.Data.Common;
 using Model;
 
 using Model.Helper;
-using Model.BLLException;
 using ldNSDLDLL.Class.Utility;
-using Model.Permission;
 using Model.Files;
 using ldNSDLDLL.Class.Imports;
 
 namespace DataAccessLayer
 {
-    public sealed class dalImport : DALBase
+    public sealed partial class dalImport : DALBase
     {        
         public DataTable getImportDISScanImage(modImportFiles oImportFile, out string vResult)
         {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Sql;
 using System.Data.Common;
 using System.Data.SqlClient;
-using BaseClasses;
 using ldNSDLDLL;
 
 namespace DataAccessLayer

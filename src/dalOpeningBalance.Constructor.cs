@@ -1,0 +1,10 @@
+namespace DataAccessLayer
+{
+    public partial class dalOpeningBalance
+    {
+        public dalOpeningBalance(Model.User.modUsers oUser)
+            : base(oUser)
+        {
+        }
+    }
+}
