@@ -12,10 +12,7 @@ using Model.Files;
 using Model.User;
 
 using ldNSDLDLL.Class;
-using ldNSDLDLL.Class.Apis;
 using ldNSDLDLL.Class.Exports;
-using ldNSDLDLL.Class.Enums;
-using ldNSDLDLL.Class.Properties;
 using ldNSDLDLL.Class.Utility;
 
 namespace DataAccessLayer

@@ -10,10 +10,7 @@ using Model.User;
 using Model.Files;
 
 using ldNSDLDLL.Class;
-using ldNSDLDLL.Class.Apis;
 using ldNSDLDLL.Class.Exports;
-using ldNSDLDLL.Class.Enums;
-using ldNSDLDLL.Class.Properties;
 using ldNSDLDLL.Class.Utility;
 
 namespace DataAccessLayer

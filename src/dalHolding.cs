@@ -35,7 +35,7 @@ namespace DataAccessLayer
 
             catch (Exception ex)
             {
-                base.Helper.SendException(ex);
+                Helper.SendException(ex);
             }
             return dataSet.Tables[0];
         }
@@ -56,7 +56,7 @@ namespace DataAccessLayer
 
             catch (Exception ex)
             {
-                base.Helper.SendException(ex);
+                Helper.SendException(ex);
             }
             return dataSet.Tables[0];
         }

@@ -17,7 +17,7 @@ namespace ldNSDLDLL.Class.Masters
         {
             DbCommand dbCommand = OraConnection.GetStoredProcCommand("dpnsdl.sp_couriermaster");
             OraConnection.AddInParameter(dbCommand, "infirmnumber", DbType.Int32, FirmNumber);
-            MasterProcedure.AddClientRange(OraConnection, dbCommand, UDSClients, FromName, ToName, FromClientCode, ToClientCode);
+            ClientRange.AddClients(OraConnection, dbCommand, UDSClients, FromName, ToName, FromClientCode, ToClientCode);
             OraConnection.AddInParameter(dbCommand, "icfiredfrom", DbType.AnsiString, FiredFrom);
             return OraProcedure.ExecuteTable(OraConnection, dbCommand, "cur_out_couriermaster", out ErrorMessage);
         }

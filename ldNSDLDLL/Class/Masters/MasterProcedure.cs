@@ -30,22 +30,9 @@ namespace ldNSDLDLL.Class.Masters
             OraConnection.AddInParameter(dbCommand, "icconditionfield", DbType.AnsiString, ConditionField);
             OraConnection.AddInParameter(dbCommand, "icconditionstring", DbType.AnsiString, ConditionString);
             OraConnection.AddInParameter(dbCommand, "icconditionvalue", DbType.AnsiString, ConditionValue);
-            AddClientRange(OraConnection, dbCommand, UDSClients, FromName, ToName, FromClientCode, ToClientCode);
+            ClientRange.AddClients(OraConnection, dbCommand, UDSClients, FromName, ToName, FromClientCode, ToClientCode);
             OraConnection.AddInParameter(dbCommand, "icfiredfrom", DbType.AnsiString, FiredFrom);
             return OraProcedure.ExecuteTable(OraConnection, dbCommand, vCursorName, out ErrorMessage);
-        }
-
-        /// <summary>
-        /// The clients a master report is limited to: a list of clients, a range of names or a range of codes.
-        /// </summary>
-        public static void AddClientRange(Database OraConnection, DbCommand dbCommand, string UDSClients, string FromName, string ToName,
-                                          string FromClientCode, string ToClientCode)
-        {
-            OraConnection.AddInParameter(dbCommand, "icudsclients", DbType.AnsiString, UDSClients);
-            OraConnection.AddInParameter(dbCommand, "icfromname", DbType.AnsiString, FromName);
-            OraConnection.AddInParameter(dbCommand, "ictoname", DbType.AnsiString, ToName);
-            OraConnection.AddInParameter(dbCommand, "icfromclientcode", DbType.AnsiString, FromClientCode);
-            OraConnection.AddInParameter(dbCommand, "ictoclientcode", DbType.AnsiString, ToClientCode);
         }
     }
 }

@@ -1,0 +1,12 @@
+namespace Model.Settings
+{
+    public enum ReportType
+    {
+        None,
+        Pdf,
+        PrinterFriendlyPDF,
+        REPORTCLIENT,
+        REPORTFAMILY,
+        Txt
+    }
+}
