@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Data.Common;
-using CYLEDOR.DAL.Class;
 using CYLEDOR.DAL;
 using Model.Login;
 using Model.User;
