@@ -29,6 +29,14 @@ namespace ldNSDLDLL.Class.Utility
 
         public string FiredFrom { get; set; }
 
+        /// <summary>
+        /// The firms kept in the LD database.
+        /// </summary>
+        public DataTable LDFirmnumbersList(ref string ErrorMessage)
+        {
+            return OraProcedure.ExecuteTable(OraConnection, LinkCommand("dpnsdl.sp_ldfirmnumberslist"), "cur_out_ldfirmnumberslist", out ErrorMessage);
+        }
+
         public DataTable ClientACVerify(ref string ErrorMessage)
         {
             return OraProcedure.ExecuteTable(OraConnection, LinkCommand("dpnsdl.sp_ldclientacverify"), "cur_out_ldclientacverify", out ErrorMessage);
