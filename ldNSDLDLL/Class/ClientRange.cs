@@ -43,18 +43,5 @@ namespace ldNSDLDLL.Class
             OraConnection.AddInParameter(dbCommand, "icfromclientcode", DbType.AnsiString, FromClientCode);
             OraConnection.AddInParameter(dbCommand, "ictoclientcode", DbType.AnsiString, ToClientCode);
         }
-
-        /// <summary>
-        /// Clients (or accounts) chosen by a code range, a name range or a list of codes (UDS).
-        /// </summary>
-        public static void AddInParameters(Database OraConnection, DbCommand dbCommand, string FromClientCode, string ToClientCode,
-                                           string FromClientName, string ToClientName, string UDSClients)
-        {
-            OraConnection.AddInParameter(dbCommand, "icfromclientcode", DbType.AnsiString, FromClientCode);
-            OraConnection.AddInParameter(dbCommand, "ictoclientcode", DbType.AnsiString, ToClientCode);
-            OraConnection.AddInParameter(dbCommand, "icfromclientname", DbType.AnsiString, FromClientName);
-            OraConnection.AddInParameter(dbCommand, "ictoclientname", DbType.AnsiString, ToClientName);
-            OraConnection.AddInParameter(dbCommand, "icudsclients", DbType.AnsiString, UDSClients);
-        }
     }
 }

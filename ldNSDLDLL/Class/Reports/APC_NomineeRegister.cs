@@ -22,7 +22,7 @@ namespace ldNSDLDLL.Class.Reports
             OraConnection.AddInParameter(dbCommand, "idfromdate", DbType.Date, FromDate);
             OraConnection.AddInParameter(dbCommand, "idtodate", DbType.Date, ToDate);
             OraConnection.AddInParameter(dbCommand, "icbranchcode", DbType.AnsiString, BranchCode);
-            ClientRange.AddInParameters(OraConnection, dbCommand, FromClientCode, ToClientCode, FromClientName, ToClientName, UDSClients);
+            ClientRange.AddClients(OraConnection, dbCommand, UDSClients, FromClientName, ToClientName, FromClientCode, ToClientCode);
             OraConnection.AddInParameter(dbCommand, "icfiredfrom", DbType.AnsiString, FiredFrom);
             return OraProcedure.ExecuteTable(OraConnection, dbCommand, "cur_out_nomineeregister", out ErrorMessage);
         }

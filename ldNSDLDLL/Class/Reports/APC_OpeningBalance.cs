@@ -18,7 +18,7 @@ namespace ldNSDLDLL.Class.Reports
         {
             DbCommand dbCommand = OraConnection.GetStoredProcCommand("dpnsdl.sp_openingbalance");
             OraConnection.AddInParameter(dbCommand, "infirmnumber", DbType.Int32, FirmNumber);
-            ClientRange.AddInParameters(OraConnection, dbCommand, FromClientCode, ToClientCode, FromClientName, ToClientName, UDSClients);
+            ClientRange.AddClients(OraConnection, dbCommand, UDSClients, FromClientName, ToClientName, FromClientCode, ToClientCode);
             OraConnection.AddInParameter(dbCommand, "icfinancialyear", DbType.AnsiString, FinancialYear);
             OraConnection.AddInParameter(dbCommand, "icfiredfrom", DbType.AnsiString, FiredFrom);
             return OraProcedure.ExecuteTable(OraConnection, dbCommand, "cur_out_openingbalance", out ErrorMessage);

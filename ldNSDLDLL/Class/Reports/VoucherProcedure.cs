@@ -20,7 +20,7 @@ namespace ldNSDLDLL.Class.Reports
             OraConnection.AddInParameter(dbCommand, "infirmnumber", DbType.Int32, FirmNumber);
             OraConnection.AddInParameter(dbCommand, "idfromdate", DbType.Date, FromDate);
             OraConnection.AddInParameter(dbCommand, "idtodate", DbType.Date, ToDate);
-            ClientRange.AddInParameters(OraConnection, dbCommand, FromClientCode, ToClientCode, FromClientName, ToClientName, UDSClients);
+            ClientRange.AddClients(OraConnection, dbCommand, UDSClients, FromClientName, ToClientName, FromClientCode, ToClientCode);
             OraConnection.AddInParameter(dbCommand, "icfromvoucherno", DbType.AnsiString, FromVoucherNo);
             OraConnection.AddInParameter(dbCommand, "ictovoucherno", DbType.AnsiString, ToVoucherNo);
             OraConnection.AddInParameter(dbCommand, "icfinancialyear", DbType.AnsiString, FinancialYear);

@@ -18,7 +18,7 @@ namespace ldNSDLDLL.Class.Reports.MIS
                                         string BranchCode, int VoucherType, string FinancialYear, string FiredFrom, out string ErrorMessage)
         {
             DbCommand dbCommand = ReportCriteria.PeriodCommand(OraConnection, "dpnsdl.sp_ledgerregister", FirmNumber, FromDate, ToDate);
-            ReportCriteria.AddClientRange(OraConnection, dbCommand, FromClientCode, ToClientCode, FromName, ToName, UDSClients);
+            ClientRange.AddClients(OraConnection, dbCommand, UDSClients, FromName, ToName, FromClientCode, ToClientCode);
             OraConnection.AddInParameter(dbCommand, "icbranchcode", DbType.AnsiString, BranchCode);
             OraConnection.AddInParameter(dbCommand, "invouchertype", DbType.Int32, VoucherType);
             OraConnection.AddInParameter(dbCommand, "icfinancialyear", DbType.AnsiString, FinancialYear);

@@ -18,7 +18,7 @@ namespace ldNSDLDLL.Class.Reports.MIS
                                      ref string ErrorMessage)
         {
             DbCommand dbCommand = ReportCriteria.PeriodCommand(OraConnection, "dpnsdl.sp_poaregister", FirmNumber, FromDate, ToDate);
-            ReportCriteria.AddClientRange(OraConnection, dbCommand, FromClientCode, ToClientCode, FromName, ToName, UDSClients);
+            ClientRange.AddClients(OraConnection, dbCommand, UDSClients, FromName, ToName, FromClientCode, ToClientCode);
             OraConnection.AddInParameter(dbCommand, "icfiredfrom", DbType.AnsiString, FiredFrom);
             return OraProcedure.ExecuteTable(OraConnection, dbCommand, "cur_out_poaregister", out ErrorMessage);
         }

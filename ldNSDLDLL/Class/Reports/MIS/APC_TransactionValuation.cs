@@ -25,7 +25,7 @@ namespace ldNSDLDLL.Class.Reports.MIS
             OraConnection.AddInParameter(dbCommand, "ingreateramountqty", DbType.Decimal, GreaterAmountQty);
             OraConnection.AddInParameter(dbCommand, "idfromdate", DbType.Date, FromDate);
             OraConnection.AddInParameter(dbCommand, "idtodate", DbType.Date, ToDate);
-            ReportCriteria.AddClientRange(OraConnection, dbCommand, FromClientCode, ToClientCode, FromName, ToName, UDSClients);
+            ClientRange.AddClients(OraConnection, dbCommand, UDSClients, FromName, ToName, FromClientCode, ToClientCode);
             OraConnection.AddInParameter(dbCommand, "icbranchcode", DbType.AnsiString, BranchCode);
             OraConnection.AddInParameter(dbCommand, "icfiredfrom", DbType.AnsiString, FiredFrom);
             return OraProcedure.ExecuteTable(OraConnection, dbCommand, "cur_out_transactionvaluation", out ErrorMessage);

@@ -6,8 +6,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 namespace ldNSDLDLL.Class.Reports.MIS
 {
     /// <summary>
-    /// The criteria that many MIS report procedures take alike: the firm and the period first, and the
-    /// range of clients (by code, by name, or a list of clients).
+    /// The criteria that many MIS report procedures take alike: the firm and the period first.
     /// </summary>
     internal static class ReportCriteria
     {
@@ -18,16 +17,6 @@ namespace ldNSDLDLL.Class.Reports.MIS
             OraConnection.AddInParameter(dbCommand, "idfromdate", DbType.Date, FromDate);
             OraConnection.AddInParameter(dbCommand, "idtodate", DbType.Date, ToDate);
             return dbCommand;
-        }
-
-        public static void AddClientRange(Database OraConnection, DbCommand dbCommand, string FromClientCode, string ToClientCode,
-                                          string FromName, string ToName, string UDSClients)
-        {
-            OraConnection.AddInParameter(dbCommand, "icfromclientcode", DbType.AnsiString, FromClientCode);
-            OraConnection.AddInParameter(dbCommand, "ictoclientcode", DbType.AnsiString, ToClientCode);
-            OraConnection.AddInParameter(dbCommand, "icfromname", DbType.AnsiString, FromName);
-            OraConnection.AddInParameter(dbCommand, "ictoname", DbType.AnsiString, ToName);
-            OraConnection.AddInParameter(dbCommand, "icudsclients", DbType.AnsiString, UDSClients);
         }
     }
 }
