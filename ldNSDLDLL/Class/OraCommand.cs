@@ -26,7 +26,7 @@ namespace ldNSDLDLL.Class
                 else if (vValue is DateTime)
                     OraConnection.AddInParameter(dbCommand, vName, DbType.Date, vValue);
                 else if (vValue is bool)
-                    OraConnection.AddInParameter(dbCommand, vName, DbType.AnsiString, (bool)vValue ? "Y" : "N");
+                    OraConnection.AddInParameter(dbCommand, vName, DbType.AnsiString, OraTables.Flag((bool)vValue));
                 else
                     OraConnection.AddInParameter(dbCommand, vName, DbType.AnsiString, vValue == null ? null : Convert.ToString(vValue));
             }
