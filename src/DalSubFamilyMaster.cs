@@ -66,6 +66,8 @@ namespace DataAccessLayer
                                  , SubFamilyPinCode
                                  , ref sMessBoxString
                                  );
+            if (ExceptionFormating.HasError(sMessBoxString))
+                ExceptionFormating.SendException(sMessBoxString);
             return objResult;
         }
 
