@@ -81,6 +81,11 @@ namespace DataAccessLayer.Files
 
                 Helper.SendException(ex);
             }
+            finally
+            {
+                dbTransaction.Dispose();
+                dbConnection.Dispose();
+            }
 
             return "Imported Successfully";
         }
