@@ -21,10 +21,16 @@ namespace DataAccessLayer.Files
                 dynamic oracmd;
                 oracmd = oracon.CreateCommand();
                 oracmd.Transaction = oratran;
+                oratran.Commit();
             }
             catch (Exception ex)
             {
+                oratran.Rollback();
                 Helper.SendException(ex);
+            }
+            finally
+            {
+                oracon.Close();
             }
             return vRetStr;
         }
