@@ -70,7 +70,13 @@ namespace DataAccessLayer.Files
             }
             catch (Exception ex)
             {
+                OraTran.Rollback();
                 Helper.SendException(ex);
+            }
+            finally
+            {
+                OraTran.Dispose();
+                OraConn.Dispose();
             }
             return vstrRef;
         }
