@@ -181,7 +181,6 @@ namespace DataAccessLayer.Files
                 {
                     case InstructionType.OnMarketTransfer:
                     case InstructionType.RejectedOnMarket:
-                    case InstructionType.RejctOffMarket:
                     case InstructionType.Margin:
                         #region On market
                         sbQuery.Append(" 	SELECT Cclientboid, Dpnsdl.Fnchkvalue('Clmast', Nfirmnumber, Cclientboid) AS Cclientname,	");
@@ -197,6 +196,7 @@ namespace DataAccessLayer.Files
                         #endregion
                         break;
                     case InstructionType.OffMarketTransfer:
+                    case InstructionType.RejctOffMarket:
                         #region Off market
                         sbQuery.Append(" 	SELECT Cclientboid, Dpnsdl.Fnchkvalue('Clmast', Nfirmnumber, Cclientboid) AS Cclientname,	");
                         sbQuery.Append(" 	       Dexecutiondate, Cisincode, Dpnsdl.Fnchkvalue('Isin', Nfirmnumber, Cisincode) AS Ccompanyname,	");
@@ -323,7 +323,7 @@ namespace DataAccessLayer.Files
 
                 //Serial nos
                 sbFilterQuery.AppendLine(string.IsNullOrWhiteSpace(exportInstruction.FromSerialNo) && string.IsNullOrWhiteSpace(exportInstruction.ToSerialNo)
-                    ? string.Empty : string.Format(" AND Nserialno >= {0} AND Nserialno <={1}", toSqlNumber(exportInstruction.FromSerialNo), toSqlNumber(exportInstruction.ToSerialNo)));
+                    ? string.Empty : string.Format(" AND Nserialno >= NVL({0}, Nserialno) AND Nserialno <= NVL({1}, Nserialno)", toSqlNumber(exportInstruction.FromSerialNo), toSqlNumber(exportInstruction.ToSerialNo)));
             }
             catch (Exception ex)
             {
@@ -1050,7 +1050,7 @@ namespace DataAccessLayer.Files
                 sbQuery.Append("    AND (cfiletype = '904' or cfiletype = '906' or cfiletype = '907' or ");
                 sbQuery.Append("        cfiletype = '912' or cfiletype = '925' or cfiletype = '901' or ");
                 sbQuery.Append("        cfiletype = '902') ");
-                sbQuery.Append("    AND cimpexpstatus = 'E' And dimpexpdate <= sysdate - 30 ");
+                sbQuery.Append("    AND cimpexpstatus = 'E' And dimpexpdate >= sysdate - 30 ");
                 sbQuery.Append("  ORDER BY dimpexpdate DESC ");
 
                 DbCommand objCommand = CurrentDatabase.GetSqlStringCommand(Convert.ToString(sbQuery));
