@@ -112,6 +112,11 @@ namespace DataAccessLayer.Files
             {
                 Helper.SendException(ex);
             }
+            finally
+            {
+                vcmd.Dispose();
+                vcon.Dispose();
+            }
             return vsBatchNo;
         }
 
@@ -188,6 +193,12 @@ namespace DataAccessLayer.Files
                 vtr.Rollback();
                 Helper.SendException(ex);
             }
+            finally
+            {
+                vtr.Dispose();
+                vcmd.Dispose();
+                vcon.Dispose();
+            }
             return vsRetVal;
         }
 
@@ -251,6 +262,12 @@ namespace DataAccessLayer.Files
             catch (Exception ex)
             {
                 Helper.SendException(ex);
+            }
+            finally
+            {
+                vtr.Dispose();
+                vcmd.Dispose();
+                vcon.Dispose();
             }
             return vsRetVal;
         }
