@@ -248,7 +248,7 @@ namespace DataAccessLayer.MISReports.ClientStatus
                     }
 
                     sbQuery.Append(string.Format("        AND Tblcldetails.Daccountopeningdate < To_Date('{0}', 'dd/mm/yyyy')",
-                                                    vDormantAccount.dAccountOpenDate == null ? DateTime.Today.Date.ToString("dd/MM/yyyy") : string.Format("{0:dd/MM/yyyy}", vDormantAccount.dToDate)));
+                                                    vDormantAccount.dAccountOpenDate == null ? DateTime.Today.Date.ToString("dd/MM/yyyy") : string.Format("{0:dd/MM/yyyy}", vDormantAccount.dAccountOpenDate)));
 
                     if (vDormantAccount.bActiveClient)
                         sbQuery.Append("        AND Tblclmast.Cclientstatus = '01'");
