@@ -54,6 +54,8 @@ namespace DataAccessLayer.MISReports.Register
                 vParam.BranchCode, vParam.FromFamilyCode, vParam.ToFamilyCode, vParam.GROUPCODE, vParam.UDSClients,
                 vParam.FromClientName, vParam.ToClientName, vParam.FromClientCode, vParam.ToClientCode, user.FiredFrom, ref strError);
 
+            if (Model.ExceptionFormating.HasError(strError)) Model.ExceptionFormating.SendException(strError);
+
             return objDT;
         }
 
