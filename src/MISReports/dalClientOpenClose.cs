@@ -65,7 +65,7 @@ namespace DataAccessLayer.MISReports
                 sbSQL.Append("  AND Tblcldetails.Cclientboid          = Tblclmast.Cclientboid");
                 sbSQL.Append("  AND Tblcldetails.Daccountopeningdate >= To_Date('" + string.Format("{0:dd/MM/yyyy}", vClientOpenClose.FromDate) + "', 'dd/mm/yyyy')");
                 sbSQL.Append("  AND Tblcldetails.Daccountopeningdate <= To_Date('" + string.Format("{0:dd/MM/yyyy}", vClientOpenClose.ToDate) + "', 'dd/mm/yyyy')");
-                sbSQL.Append("  AND Tblclmast.Cclientstatus           = '01'");
+                sbSQL.Append("  AND Tblclmast.Cclientstatus          IN ('01','04','05','10')");
                 if (user.IsBranchLogin)
                     sbSQL.Append(GetBranchQuery("Tblclmast"));
                 
