@@ -45,6 +45,9 @@ namespace DataAccessLayer.MISReports
                                                               out Message
                                                               );
 
+            if (ExceptionFormating.HasError(Message))
+                ExceptionFormating.SendException(Message);
+
             return dtReport;
         }
     }
