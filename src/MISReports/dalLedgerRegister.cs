@@ -54,6 +54,8 @@ namespace DataAccessLayer.MISReports
                                                             user.FiredFrom,
                                                             out Message
                                                             );
+                if (ExceptionFormating.HasError(Message))
+                    ExceptionFormating.SendException(Message);
 
             }
             catch (Exception ex)
