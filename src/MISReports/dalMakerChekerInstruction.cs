@@ -48,6 +48,9 @@ namespace DataAccessLayer.MISReports
                                                 out Message
                                                 );
 
+            if (ExceptionFormating.HasError(Message))
+                ExceptionFormating.SendException(Message);
+
             return dtMaker;
         }
     }
