@@ -89,7 +89,7 @@ namespace DataAccessLayer.MainReports.ClientWiseDetails
                 sb.AppendFormat(" And Tblobligatedbill.Nfeecode = Tbldpclfees.Nfeescode ");
                 sb.AppendFormat(" And Tblobligatedbill.Dtransactiondate >= '{0}' ", Convert.ToDateTime(vBillPreparationParam.FromDate).ToString("ddMMMyyyy"));
                 sb.AppendFormat(" And Tblobligatedbill.Dtransactiondate <= '{0}' ", Convert.ToDateTime(vBillPreparationParam.ToDate).ToString("ddMMMyyyy"));
-                sb.AppendFormat(" And Tblobligatedbill.Cclientboid = '{0}' ", (vBillPreparationParam.CCLIENTBOID ?? string.Empty).Replace("'", "''"));
+                sb.AppendFormat(" And Tblobligatedbill.Cclientboid = '{0}' ", (BoID ?? string.Empty).Replace("'", "''"));
                 sb.Append(" Order By Tblobligatedbill.Dtransactiondate ");
                 DbCommand dbComm = this.CurrentDatabase.GetSqlStringCommand(Convert.ToString(sb));
                 oDataSet = this.CurrentDatabase.ExecuteDataSet(dbComm);
