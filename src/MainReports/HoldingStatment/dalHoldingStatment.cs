@@ -26,6 +26,7 @@ namespace DataAccessLayer.MainReports.HoldingStatment
                 APC_BranchWiseHoldingSummary objDematDetailsFlat = new APC_BranchWiseHoldingSummary();
                 objDematDetailsFlat.OraConnection = CurrentDatabase;
                 dtbl = objDematDetailsFlat.BranchWiseHoldingSummary(user.LoginName, Model.Helper.EncryptionUtility.Decrypt(user.Password), user.DataString, Convert.ToDateTime(vHoldingStatementParam.FromDate), Convert.ToDateTime(vHoldingStatementParam.ToDate), vHoldingStatementParam.ToDate != null ? true : false, vHoldingStatementParam.BranchCode, vHoldingStatementParam.ToClientCode, vHoldingStatementParam.UDSClients, vHoldingStatementParam.FromName, vHoldingStatementParam.ToName, user.FirmNumber, user.FiredFrom, out strResult);
+                if (ExceptionFormating.HasError(strResult)) ExceptionFormating.SendException(strResult);
             }
             catch (Exception ex)
             {
@@ -42,6 +43,7 @@ namespace DataAccessLayer.MainReports.HoldingStatment
                 APC_FamilyWiseHoldingSummary obj = new APC_FamilyWiseHoldingSummary();
                 obj.OraConnection = CurrentDatabase;
                 dtbl = obj.FamilyWiseHoldingSummary(user.LoginName, Model.Helper.EncryptionUtility.Decrypt(user.Password), user.DataString, Convert.ToDateTime(vHoldingStatementParam.FromDate), Convert.ToDateTime(vHoldingStatementParam.ToDate), vHoldingStatementParam.ToDate != null ? true : false, vHoldingStatementParam.FromFamilyCode, vHoldingStatementParam.ToFamilyCode, vHoldingStatementParam.UDSClients, vHoldingStatementParam.FromFamilyName, vHoldingStatementParam.ToFamilyName,vHoldingStatementParam.BranchCode, user.FirmNumber, user.FiredFrom, out strResult);
+                if (ExceptionFormating.HasError(strResult)) ExceptionFormating.SendException(strResult);
             }
             catch (Exception ex)
             {
