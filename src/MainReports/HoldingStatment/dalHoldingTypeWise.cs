@@ -135,6 +135,7 @@ namespace DataAccessLayer.MainReports.HoldingStatment
             APC_HoldingTypeWise obj = new APC_HoldingTypeWise();
             obj.OraConnection = CurrentDatabase;
             dtbl = obj.HoldingTypeWise(user.LoginName, Model.Helper.EncryptionUtility.Decrypt(user.Password), user.DataString, mHoldingTypeWiseParam.DHOLDINGDATE, mHoldingTypeWiseParam.DMARKETDATE,string.IsNullOrEmpty(Convert.ToString( mHoldingTypeWiseParam.DMARKETDATE))?false:true, mHoldingTypeWiseParam.CBOID, mHoldingTypeWiseParam.BranchCode, mHoldingTypeWiseParam.FromFamilyCode, mHoldingTypeWiseParam.ToFamilyCode, mHoldingTypeWiseParam.CISINCODE, mHoldingTypeWiseParam.CHOLDINGTYPEARR,user.FirmNumber,user.FiredFrom, out strResult);
+            if (ExceptionFormating.HasError(strResult)) ExceptionFormating.SendException(strResult);
 
             return dtbl;
         }
