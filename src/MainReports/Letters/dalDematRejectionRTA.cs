@@ -81,8 +81,8 @@ namespace DataAccessLayer.MainReports.Letters
                     else if (!string.IsNullOrWhiteSpace(vDematRejectionRTAParam.FromRtaIsinDrnCode) && !string.IsNullOrWhiteSpace(vDematRejectionRTAParam.ToRtaIsinDrnCode))                  
                         sbSqlQuery.Append(string.Format(" And TBLTRNHISTORY.CISINCODE >='{0}' and TBLTRNHISTORY.CISINCODE <='{1}'", EscapeSql(vDematRejectionRTAParam.FromRtaIsinDrnCode), EscapeSql(vDematRejectionRTAParam.ToRtaIsinDrnCode)));
                 }
-                else if (!string.IsNullOrWhiteSpace(vDematRejectionRTAParam.UDSClients))
-                    sbSqlQuery.Append(string.Format(" and TBLTRNHISTORY.CISINCODE in ({0}) ", vDematRejectionRTAParam.UDSRTA));
+                else if (!string.IsNullOrWhiteSpace(vDematRejectionRTAParam.UDSRTA))
+                    sbSqlQuery.Append(string.Format(" and TBLTRNHISTORY.CISINCODE in ({0}) ", EscapeSqlList(vDematRejectionRTAParam.UDSRTA)));
                 
 
                 if (!string.IsNullOrWhiteSpace(vDematRejectionRTAParam.CFROMDRFNUMBER) && !string.IsNullOrWhiteSpace(vDematRejectionRTAParam.CTODRFNUMBER))
@@ -113,6 +113,11 @@ namespace DataAccessLayer.MainReports.Letters
         private static string EscapeSql(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        private static string EscapeSqlList(string value)
+        {
+            return string.Join(",", value.Split(',').Select(v => "'" + EscapeSql(v.Trim().Trim('\'')) + "'"));
         }
 	}
 }
