@@ -97,8 +97,8 @@ namespace DataAccessLayer.MainReports.Letters
                             sbSqlQuery.Append(string.Format(" And TBLISIN.CRTACODE >='{0}'  And TBLISIN.CRTACODE <='{1}'", EscapeSql(vDematRequestRTAParam.FromRtaIsinDrnCode), EscapeSql(vDematRequestRTAParam.ToRtaIsinDrnCode)));
                     }
                 }
-                else if (!string.IsNullOrWhiteSpace(vDematRequestRTAParam.UDSClients))
-                    sbSqlQuery.Append(string.Format(" and tblphyshare.cisincode in ({0}) ", vDematRequestRTAParam.UDSRTA));
+                else if (!string.IsNullOrWhiteSpace(vDematRequestRTAParam.UDSRTA))
+                    sbSqlQuery.Append(string.Format(" and tblphyshare.cisincode in ({0}) ", EscapeSqlList(vDematRequestRTAParam.UDSRTA)));
 
                 if (!string.IsNullOrWhiteSpace(vDematRequestRTAParam.CFROMDRFNUMBER) && !string.IsNullOrWhiteSpace(vDematRequestRTAParam.CTODRFNUMBER))
                 {
@@ -137,6 +137,11 @@ namespace DataAccessLayer.MainReports.Letters
         private static string EscapeSql(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        private static string EscapeSqlList(string value)
+        {
+            return string.Join(",", value.Split(',').Select(v => "'" + EscapeSql(v.Trim().Trim('\'')) + "'"));
         }
 	}
 }
