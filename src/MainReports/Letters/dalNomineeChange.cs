@@ -42,7 +42,7 @@ namespace DataAccessLayer.MainReports.Letters
                 sbQuery.Append("       tblcldetails.cemailaddress ");
                 sbQuery.Append("  From tblauditclnominee, tblcustnominee, tblcldetails ");
                 sbQuery.Append(string.Format(" Where dmodifieddate >= to_date('{0}', 'DD/MM/YYYY') ", string.Format("{0:dd/MM/yyyy}", vNomineeChangeParam.FromDate)));
-                sbQuery.Append(string.Format("   And dmodifieddate <= to_date('{0}', 'DD/MM/YYYY') ", string.Format("{0:dd/MM/yyyy}", vNomineeChangeParam.ToDate)));
+                sbQuery.Append(string.Format("   And dmodifieddate < to_date('{0}', 'DD/MM/YYYY') + 1 ", string.Format("{0:dd/MM/yyyy}", vNomineeChangeParam.ToDate)));
                 sbQuery.Append("   And tblauditclnominee.nfirmnumber = tblcustnominee.nfirmnumber ");
                 sbQuery.Append("   And tblauditclnominee.cclientboid = tblcustnominee.cclientboid ");
                 sbQuery.Append("   And tblauditclnominee.cclientboid = tblcldetails.cclientboid ");
