@@ -69,8 +69,8 @@ namespace DataAccessLayer.MainReports.Letters
                     else if (!string.IsNullOrWhiteSpace(vRematRequestRTAParam.FromRtaIsinDrnCode) && !string.IsNullOrWhiteSpace(vRematRequestRTAParam.ToRtaIsinDrnCode))
                         sbQuery.Append(String.Format(" And TBLREMAT.CISINCODE >='{0}' and TBLREMAT.CISINCODE <='{1}'", vRematRequestRTAParam.FromRtaIsinDrnCode.Replace("'", "''"), vRematRequestRTAParam.ToRtaIsinDrnCode.Replace("'", "''")));
                 }
-                else if (!string.IsNullOrWhiteSpace(vRematRequestRTAParam.UDSClients))
-                    sbQuery.Append(String.Format(" and TBLREMAT.CISINCODE in ({0}) ", vRematRequestRTAParam.UDSRTA));
+                else if (!string.IsNullOrWhiteSpace(vRematRequestRTAParam.UDSRTA))
+                    sbQuery.Append(String.Format(" and TBLREMAT.CISINCODE in ({0}) ", QuoteList(vRematRequestRTAParam.UDSRTA)));
 
                 if (!string.IsNullOrWhiteSpace(vRematRequestRTAParam.CFROMDRFNUMBER) && !string.IsNullOrWhiteSpace(vRematRequestRTAParam.CTODRFNUMBER))
                 {
@@ -104,6 +104,14 @@ namespace DataAccessLayer.MainReports.Letters
                 Helper.SendException(ex);
             }
             return dstMain.Tables[0];
+        }
+
+        private static string QuoteList(string list)
+        {
+            string[] parts = list.Split(',');
+            for (int i = 0; i < parts.Length; i++)
+                parts[i] = "'" + parts[i].Trim().Trim('\'').Replace("'", "''") + "'";
+            return string.Join(",", parts);
         }
     }
 }
