@@ -42,7 +42,7 @@ namespace DataAccessLayer.MainReports.Masters.Chequebook
                 else if (!string.IsNullOrWhiteSpace(vChequeIssueInfoParam.FromName) && !string.IsNullOrWhiteSpace(vChequeIssueInfoParam.ToName))
                     sbQuery.Append(string.Format(" and cclientname >='{0}' and cclientname <='{1}'", vChequeIssueInfoParam.FromName.Replace("'", "''"), vChequeIssueInfoParam.ToName.Replace("'", "''")));
                 else if (!string.IsNullOrWhiteSpace(vChequeIssueInfoParam.UDSClients))
-                    sbQuery.Append(string.Format(" and cclientboid in ({0}) ", vChequeIssueInfoParam.UDSClients));
+                    sbQuery.Append(string.Format(" and cclientboid in ({0}) ", QuoteList(vChequeIssueInfoParam.UDSClients)));
 
                 sbQuery.Append("union all");
                 sbQuery.Append("  select cpoaid as cboid, cpoaname, ' ' As CBRANCHCODE, ' ' As CFAMILYCODE");
@@ -101,7 +101,7 @@ namespace DataAccessLayer.MainReports.Masters.Chequebook
                 else if (!string.IsNullOrWhiteSpace(vChequeIssueInfoParam.FromName) && !string.IsNullOrWhiteSpace(vChequeIssueInfoParam.ToName))
                     sbQuery.Append(string.Format(" and cclientname >='{0}' and cclientname <='{1}'", vChequeIssueInfoParam.FromName.Replace("'", "''"), vChequeIssueInfoParam.ToName.Replace("'", "''")));
                 else if (!string.IsNullOrWhiteSpace(vChequeIssueInfoParam.UDSClients))
-                    sbQuery.Append(string.Format(" and cclientboid in ({0}) ", vChequeIssueInfoParam.UDSClients));
+                    sbQuery.Append(string.Format(" and cclientboid in ({0}) ", QuoteList(vChequeIssueInfoParam.UDSClients)));
 
                 sbQuery.Append(" Order By cclientname ASC");
 
@@ -118,6 +118,14 @@ namespace DataAccessLayer.MainReports.Masters.Chequebook
                 Helper.SendException(ex);
             }
             return dstMain.Tables[0];
+        }
+
+        private static string QuoteList(string list)
+        {
+            string[] parts = list.Split(',');
+            for (int i = 0; i < parts.Length; i++)
+                parts[i] = "'" + parts[i].Trim().Trim('\'').Replace("'", "''") + "'";
+            return string.Join(",", parts);
         }
     }
 }
