@@ -37,7 +37,16 @@ namespace DataAccessLayer.MainReports.Masters.Chequebook
                 SbSQL.Append("               From Tblclientchq ");
                 SbSQL.AppendFormat("               Where Nfirmnumber = {0} ", user.FirmNumber);
                 SbSQL.AppendFormat("               And Dissuedon < '{0:ddMMMyyyy}' ", vmodDISInwardOutwardParam.DFROMDATE);
-                SbSQL.Append("               Group By Cslipbooktag) ");
+                SbSQL.Append("               Group By Cslipbooktag ");
+                SbSQL.Append("               Union All ");
+                SbSQL.Append("               Select i.Cslipbooktag, 0 As Chqbookinward, Count(*) As Clientchq ");
+                SbSQL.Append("               From Tblchqbookinward i, Tblchqbookindet d ");
+                SbSQL.Append("               Where i.Nfirmnumber = d.Nfirmnumber ");
+                SbSQL.Append("               And i.Ntransactionno = d.Ntransactionno ");
+                SbSQL.AppendFormat("               And i.Nfirmnumber = {0} ", user.FirmNumber);
+                SbSQL.Append("               And d.Calloted = 'D' ");
+                SbSQL.AppendFormat("               And i.Dinwarddate < '{0:ddMMMyyyy}' ", vmodDISInwardOutwardParam.DFROMDATE);
+                SbSQL.Append("               Group By i.Cslipbooktag) ");
                 SbSQL.Append("               Group By Cslipbooktag) ");
                 SbSQL.Append("               Select Case ");
                 SbSQL.Append("               When Trim(a.Cslipbooktag) = 'L' Then ");
