@@ -24,7 +24,7 @@ namespace DataAccessLayer.MainReports.Masters.Chequebook
             {
                 sbQuery.Append(" Select Distinct nFileType, ");
                 sbQuery.Append("                 Decode(Trim(cslipbooktag), 'L', 'Account Transfer', ");
-                sbQuery.Append("                        Trim(cslipbooktag), 'LN', 'Client Combined Inst', ");
+                sbQuery.Append("                        'LN', 'Client Combined Inst', ");
                 sbQuery.Append("                        'CM Payout to Client') As cDescription, ");
                 sbQuery.Append("                 nserialno, cclientboid, ");
                 sbQuery.Append("                 Trim(dpnsdl.fnchkvalue('Clmast', nfirmnumber, cclientboid)) As cclientname,cdisformat,cserialnopfx ");
