@@ -38,6 +38,8 @@ namespace DataAccessLayer.MainReports.SlipReconciliation
             {
                 Helper.SendException(Ex);
             }
+            if (Model.ExceptionFormating.HasError(strErrorMsg))
+                Model.ExceptionFormating.SendException(strErrorMsg);
             return dt;
         }
 
@@ -66,6 +68,8 @@ namespace DataAccessLayer.MainReports.SlipReconciliation
             {
                 Helper.SendException(Ex);
             }
+            if (Model.ExceptionFormating.HasError(strErrorMsg))
+                Model.ExceptionFormating.SendException(strErrorMsg);
             return dt;
         }
     }
