@@ -33,6 +33,8 @@ namespace DataAccessLayer.MainReports.SlipReconciliation
                     vSlipReconciliationSummaryParam.BranchCode,
                     user.FiredFrom,
                     ref strErrorMsg);
+                if (Model.ExceptionFormating.HasError(strErrorMsg))
+                    Model.ExceptionFormating.SendException(strErrorMsg);
             }
             catch (Exception Ex)
             {
