@@ -89,6 +89,8 @@ namespace DataAccessLayer.MainReports
                                                 vmodBranchMasterReport.ToName,
                                                 vmodBranchMasterReport.FromClientCode,
                                                 vmodBranchMasterReport.ToClientCode);
+            if (Model.ExceptionFormating.HasError(pMessage))
+                Model.ExceptionFormating.SendException(pMessage);
             return ds.Tables["ClientMaster"];
         }
 
