@@ -30,6 +30,9 @@ namespace DataAccessLayer.MainReports
             vDataTable  = vAPCClientWiseFinancialStatus.ClientWiseFinancialStatus(user.LoginName,Model.Helper.EncryptionUtility.Decrypt(user.Password), user.DataString, user.FirmNumber, Convert.ToDateTime(vParam.FromDate), Convert.ToDateTime(vParam.ToDate),
                 vParam.DHOLDINGDATE,vParam.DCLOSINGDATE,vParam.ISHOLDINGVALUATION,vParam.ISSHOWACCOUNTDETAILS,user.FinancialYear, vParam.BranchCode, user.FiredFrom, vParam.ISEXCLUDEZERO, ref strErrMsg);
 
+            if (ExceptionFormating.HasError(strErrMsg))
+                ExceptionFormating.SendException(strErrMsg);
+
             return vDataTable;
 
         }
