@@ -38,6 +38,8 @@ namespace DataAccessLayer.MainReports
                                   vBranchCode,
                                   user.FiredFrom,
                                   ref errorMsg);
+
+                if (ExceptionFormating.HasError(errorMsg)) ExceptionFormating.SendException(errorMsg);
             }
             else
             {
