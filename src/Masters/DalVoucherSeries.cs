@@ -57,6 +57,8 @@ namespace DataAccessLayer.Masters
                                       , modVoucherSeries.CBANKCODE
                                  , ref sMessBoxString
                                  );
+            if (ExceptionFormating.HasError(sMessBoxString))
+                ExceptionFormating.SendException(sMessBoxString);
             return objResult;
         }
 
