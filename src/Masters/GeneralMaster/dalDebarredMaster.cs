@@ -36,9 +36,9 @@ namespace DataAccessLayer.Masters.GeneralMaster
             var oOraConnection = DBConnection.OraConnection(DBConnection.getConnectionString(user), false);
             oOraConnection.Open();
             var oTRansaction = oOraConnection.BeginTransaction();
+            var oCommand = oOraConnection.CreateCommand();
             try
             {
-                var oCommand = oOraConnection.CreateCommand();
                 oCommand.Transaction = oTRansaction;
                 oCommand.CommandText = " Insert Into Tbldebarredentity";
                 oCommand.CommandText += " (NFIRMNUMBER ,NCODE ,CACCOUNTNAME ,CADDRESS1 ,CADDRESS2 ,CADDRESS3 ,";
@@ -73,6 +73,13 @@ namespace DataAccessLayer.Masters.GeneralMaster
             {
                 oTRansaction.Rollback();
                 Helper.SendException(exc);
+            }
+            finally
+            {
+                oCommand.Dispose();
+                oTRansaction.Dispose();
+                oOraConnection.Close();
+                oOraConnection.Dispose();
             }
             return vErrString;
         }
