@@ -89,6 +89,13 @@ namespace DataAccessLayer.Masters.GeneralMaster
                 oTransaction.Rollback();
                 Helper.SendException(ex);
             }
+            finally
+            {
+                oTransaction.Dispose();
+                oCommand.Dispose();
+                oCOracle.Close();
+                oCOracle.Dispose();
+            }
 
             return cMessage;
         }
