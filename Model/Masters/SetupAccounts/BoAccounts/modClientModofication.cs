@@ -235,6 +235,8 @@ namespace Model.Masters.SetupAccounts.BoAccounts
 
         public string CSHGUARDIANADDRESS4 { get; set; }
 
+        public string CSHGUARDIANEMAIL { get; set; }
+
         public string CSHNEMAIL { get; set; }
 
         public long? CSHGUARDIANMOBNO { get; set; }

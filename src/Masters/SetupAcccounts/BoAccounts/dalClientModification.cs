@@ -426,7 +426,7 @@ namespace DataAccessLayer.Masters.SetupAcccounts.BoAccounts
             ICsaveData.Ic2ndguardianaddress2 = _UpdatedData.CSHGUARDIANADDRESS2;
             ICsaveData.Ic2ndguardianaddress3 = _UpdatedData.CSHGUARDIANADDRESS3;
             ICsaveData.Ic2ndguardianaddress4 = _UpdatedData.CSHGUARDIANADDRESS4;
-            ICsaveData.Ic2ndguardianemailid = _UpdatedData.CSHNEMAIL;
+            ICsaveData.Ic2ndguardianemailid = _UpdatedData.CSHGUARDIANEMAIL;
             ICsaveData.Ic2ndguardianmobileno = Convert.ToString(_UpdatedData.CSHGUARDIANMOBNO);
             ICsaveData.Ic2ndguardianpincode = _UpdatedData.CSHGUARDIANPINCODE;
             ICsaveData.Ic2ndguardiantelno = _UpdatedData.CSHGUARDIANTELNO;
