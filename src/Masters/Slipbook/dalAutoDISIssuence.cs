@@ -102,7 +102,7 @@ namespace DataAccessLayer.Masters.Slipbook
                     .Where(v => v.Length > 0)
                     .Select(v => UnquoteSqlText(v))
                     .ToArray();
-                string vPlaceholders = string.Join(",", Enumerable.Range(0, vBOIDs.Length).Select(i => ":pBoid" + i));
+                string vPlaceholders = vBOIDs.Length == 0 ? "NULL" : string.Join(",", Enumerable.Range(0, vBOIDs.Length).Select(i => ":pBoid" + i));
 
                 vSBQuery.Append(" select distinct t.cclientboid from tblclientchq t ");
                 vSBQuery.AppendFormat(" where t.nfirmnumber={0} and t.cclientboid in ({1})", user.FirmNumber, vPlaceholders);
