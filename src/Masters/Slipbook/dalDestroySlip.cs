@@ -69,7 +69,8 @@ namespace DataAccessLayer.Masters.Slipbook
                                        WHERE Tblchqbookindet.Nfirmnumber = {0}
                                          AND Tblchqbookinward.Nfirmnumber = Tblchqbookindet.Nfirmnumber
                                          AND Tblchqbookindet.Cslipbooktag = '{1}'
-                                         AND Tblchqbookindet.Nbooknumber = Tblchqbookinward.Nstartbookno
+                                         AND Tblchqbookindet.Nbooknumber BETWEEN Tblchqbookinward.Nstartbookno AND
+                                             Tblchqbookinward.Nendbookno
                                          AND Tblchqbookinward.Cslipbooktag = Tblchqbookindet.Cslipbooktag
                                          AND Tblchqbookindet.Calloted = 'D'
                                        ORDER BY Tblchqbookindet.Nbooknumber ",
