@@ -106,6 +106,8 @@ namespace DataAccessLayer.Masters.Slipbook
                 strSql += string.Format(" AND Tblchqbookindet.Nbooknumber = {0} UNION ALL ", _objSlipBookInfo.NBOOKNO);
             else if (_objSlipBookInfo.NSLIPNO != null && _objSlipBookInfo.NSLIPNO > 0)
                 strSql += string.Format(" AND {0} BETWEEN Tblchqbookindet.Nstartslipno AND Tblchqbookindet.Nendslipno UNION ALL ", _objSlipBookInfo.NSLIPNO);
+            else
+                strSql += " UNION ALL ";
 
             strSql += string.Format(@"SELECT Nstartchequeno AS Startslipno, Nendchequeno AS Endslipno, Dstopdate AS Ddate, 'N' AS CYes_No,
                                         Coperator AS Usrid, Cremarks AS Remarks, 
