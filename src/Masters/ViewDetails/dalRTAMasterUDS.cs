@@ -45,7 +45,7 @@ namespace DataAccessLayer.Masters.ViewDetails
             {
                 vSbQuery.Append("SELECT CDRNNUMBER AS CDRNCODE from tblphyshare ");
                 vSbQuery.Append(string.Format(" Where CDRNNUMBER!=' ' and  CDRNNUMBER!='0' And NFIRMNUMBER = {0} ", user.FirmNumber));
-                if (!string.IsNullOrWhiteSpace(vCODE)) vSbQuery.Append("And CDRNNUMBER = :pCode");
+                if (!string.IsNullOrWhiteSpace(vCODE)) vSbQuery.Append("And CDRNNUMBER = :pCode ");
                 if(frDate.HasValue)vSbQuery.Append(string.Format("and tblphyshare.dentrydate >= '{0:ddMMMyyyy}'", frDate));
                 if (ToDate.HasValue) vSbQuery.Append(string.Format("and tblphyshare.dentrydate <= '{0:ddMMMyyyy}'", ToDate));
             }
