@@ -140,6 +140,7 @@ namespace DataAccessLayer.Masters
                 
                 foreach (var record in vlistmodFeescodes)
                 {
+                    command.Parameters.Clear();
                     #region INSERT
 
                     //For Insert
@@ -164,15 +165,20 @@ namespace DataAccessLayer.Masters
 
                     iRowCOunt = iRecordCount;
 
-                    transaction.Commit();
-
                     #endregion
                 }
+                transaction.Commit();
             }
             catch (Exception ex)
             {
                 transaction.Rollback();
                 Helper.SendException(ex);
+            }
+            finally
+            {
+                command.Dispose();
+                transaction.Dispose();
+                connection.Dispose();
             }
 
             strRet = iRowCOunt < 0 ? string.Empty : "Records save Successfully.";
@@ -242,6 +248,12 @@ namespace DataAccessLayer.Masters
             {
                 transaction.Rollback();
                 Helper.SendException(ex);
+            }
+            finally
+            {
+                command.Dispose();
+                transaction.Dispose();
+                connection.Dispose();
             }
 
 
