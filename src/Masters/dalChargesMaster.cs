@@ -135,7 +135,7 @@ namespace DataAccessLayer.Masters
                     }
                     else if (_modChargeMaster.FromClientName != null && _modChargeMaster.ToClientName != null)
                     {
-                        strSQL.Append("and cfeesmaincode(+) between :FromClientCode and :ToClientCode ");
+                        strSQL.Append(string.Format("and Dpnsdl.Fnchkvalue('Clmast', {0}, cfeesmaincode(+)) between :FromClientCode and :ToClientCode ", user.FirmNumber));
                         addRange = true;
                     }
                     else if (_modChargeMaster.USDSelectedClientList.Count > 0)
@@ -153,8 +153,9 @@ namespace DataAccessLayer.Masters
                 DbCommand cmd1 = CurrentDatabase.GetSqlStringCommand(Convert.ToString(strSQL));
                 if (addRange)
                 {
-                    CurrentDatabase.AddInParameter(cmd1, "FromClientCode", DbType.AnsiString, _modChargeMaster.FromClientCode);
-                    CurrentDatabase.AddInParameter(cmd1, "ToClientCode", DbType.AnsiString, _modChargeMaster.ToClientCode);
+                    bool byCode = _modChargeMaster.FromClientCode != null && _modChargeMaster.ToClientCode != null;
+                    CurrentDatabase.AddInParameter(cmd1, "FromClientCode", DbType.AnsiString, byCode ? _modChargeMaster.FromClientCode : _modChargeMaster.FromClientName);
+                    CurrentDatabase.AddInParameter(cmd1, "ToClientCode", DbType.AnsiString, byCode ? _modChargeMaster.ToClientCode : _modChargeMaster.ToClientName);
                 }
                 if (inClients != null)
                 {
