@@ -214,15 +214,15 @@ namespace DataAccessLayer.Masters
                         break;
                     case Lookuptype.Tbldivinttypelookup:
                         sqlQuery = "update Tbldivinttypelookup t set t.cdivinttypedescription = :p0 where t.ndivinttypecode = :p1";
-                        sqlParams = new object[] { vmodLookupParam.CINVESTORCLASSDESCRIPTION, vmodLookupParam.NINVESTORCLASSCODE };
+                        sqlParams = new object[] { vmodLookupParam.CDIVINTTYPEDESCRIPTION, vmodLookupParam.NDIVINTTYPECODE };
                         break;
                     case Lookuptype.divintsubtypelookup:
                         sqlQuery = "update Tbldivintsubtypelookup t set t.cdivintsubtypedescription = :p0 where t.ndivintsubtypecode = :p1";
                         sqlParams = new object[] { vmodLookupParam.CDIVINTSUBTYPEDESCRIPTION, vmodLookupParam.NDIVINTSUBTYPECODE };
                         break;
                     case Lookuptype.Tblerrorlookup:
-                        sqlQuery = "update tblerror c set c.cerrordescription=:p0 where c.nerrorcode=:p1";
-                        sqlParams = new object[] { vmodLookupParam.CERRORDESCRIPTION, vmodLookupParam.NREASONCODE };
+                        sqlQuery = "update tblerror c set c.cerrordescription=:p0 where c.nfiletype=901 and c.nerrorcode=:p1";
+                        sqlParams = new object[] { vmodLookupParam.CERRORDESCRIPTION, vmodLookupParam.NERRORCODE };
                         break;
                     case Lookuptype.TBLAADHAARNONUPDATIONREASON:
                         sqlQuery = "update TBLAADHAARNONUPDATIONREASON t set t.cdescription=:p0 where t.caadhaartype=:p1 and t.ccode=:p2";
