@@ -11,6 +11,7 @@ namespace DataAccessLayer.Migrations
             AddColumn("dbo.Abouts", "aboutDetails2", c => c.String(maxLength: 1000));
             AddColumn("dbo.Abouts", "aboutImage1", c => c.String(maxLength: 100));
             AddColumn("dbo.Abouts", "aboutImage2", c => c.String(maxLength: 100));
+            Sql("UPDATE dbo.Abouts SET aboutDetails1 = aboutDetils1, aboutDetails2 = aboutDetils2, aboutImage1 = aboutIamge1, aboutImage2 = aboutIamge2");
             DropColumn("dbo.Abouts", "aboutDetils1");
             DropColumn("dbo.Abouts", "aboutDetils2");
             DropColumn("dbo.Abouts", "aboutIamge1");
