@@ -29,12 +29,12 @@ namespace DataAccessLayer.Repositories
         public async Task<DeliveryRouteSet> GetOnDate(DateTime date)
         {
             var entity = await GetDbSet()
-                .Include(r => r.Routes)
-                    .ThenInclude(r => r.CustomerPositions)
+                .Include(r => r.Routes.Where(route => !route.IsRemoved))
+                    .ThenInclude(r => r.CustomerPositions.Where(cp => !cp.IsRemoved))
                         .ThenInclude(r => r.Customer)
                             .ThenInclude(c => c.DeliveryAddress)
-                .Include(r => r.Routes)
-                    .ThenInclude(r => r.CustomerPositions)
+                .Include(r => r.Routes.Where(route => !route.IsRemoved))
+                    .ThenInclude(r => r.CustomerPositions.Where(cp => !cp.IsRemoved))
                         .ThenInclude(r => r.Customer)
                             .ThenInclude(c => c.Notice)
                 .SingleOrDefaultAsync(d => d.Date == date);
