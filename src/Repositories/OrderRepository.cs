@@ -46,8 +46,8 @@ namespace DataAccessLayer.Repositories
         public async Task<IEnumerable<Order>> GetPaginatedDefaultFalse(int page, int pageSize)
         {
             var list = await GetDbSet().Where(o => !o.IsDefault)
-                .Skip((page - 1) * pageSize).Take(pageSize)
-                .OrderBy(o => o.CustomerId).ToListAsync();
+                .OrderBy(o => o.CustomerId).ThenBy(o => o.Date)
+                .Skip((page - 1) * pageSize).Take(pageSize).ToListAsync();
             return Mapper.Map<IEnumerable<Order>>(list);
         }
 
@@ -66,7 +66,7 @@ namespace DataAccessLayer.Repositories
 
         public async Task<IEnumerable<Order>> GetOrdersInWeek(DateTime date)
         {
-            var list = await GetDbSet().Where(o => o.Date >= date && o.Date <= date.AddDays(7)).Where(o => !o.IsDefault).ToListAsync();
+            var list = await GetDbSet().Where(o => o.Date >= date && o.Date < date.AddDays(7)).Where(o => !o.IsDefault).ToListAsync();
             return Mapper.Map<IEnumerable<Order>>(list);
         }
 
