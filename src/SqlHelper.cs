@@ -529,7 +529,7 @@ namespace DataAccessLayer
             else
             {
                 DataTable tblEmptyValue = new DataTable();
-                tblEmptyValue = dt;
+                tblEmptyValue = dt.Copy();
                 ds.Tables.Add(tblEmptyValue);
                 tblConstructionProjects.Columns.Add("RecordCount", typeof(int));
                 tblConstructionProjects.Rows.Add(dt.Rows.Count);
@@ -609,12 +609,12 @@ namespace DataAccessLayer
                     {
                         if (j < table.Columns.Count - 1)
                         {
-                            JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + "\"" + table.Rows[i][j].ToString() + "\",");
+                            JSONString.Append("\"" + EscapeJsonString(table.Columns[j].ColumnName.ToString()) + "\":" + "\"" + EscapeJsonString(table.Rows[i][j].ToString()) + "\",");
 
                         }
                         else if (j == table.Columns.Count - 1)
                         {
-                            JSONString.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + "\"" + table.Rows[i][j].ToString() + "\"");
+                            JSONString.Append("\"" + EscapeJsonString(table.Columns[j].ColumnName.ToString()) + "\":" + "\"" + EscapeJsonString(table.Rows[i][j].ToString()) + "\"");
                         }
                     }
                     if (i == table.Rows.Count - 1)
@@ -629,6 +629,29 @@ namespace DataAccessLayer
                 JSONString.Append("]");
             }
             return JSONString.ToString();
+        }
+
+        private static string EscapeJsonString(string s)
+        {
+            var sb = new StringBuilder(s.Length);
+            foreach (char c in s)
+            {
+                switch (c)
+                {
+                    case '"': sb.Append("\\\""); break;
+                    case '\\': sb.Append("\\\\"); break;
+                    case '\n': sb.Append("\\n"); break;
+                    case '\r': sb.Append("\\r"); break;
+                    case '\t': sb.Append("\\t"); break;
+                    default:
+                        if (c < ' ')
+                            sb.Append("\\u").Append(((int)c).ToString("x4"));
+                        else
+                            sb.Append(c);
+                        break;
+                }
+            }
+            return sb.ToString();
         }
 
         /// <summary>
