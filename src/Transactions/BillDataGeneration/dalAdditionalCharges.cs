@@ -72,7 +72,7 @@ namespace DataAccessLayer.Transactions.BillDataGeneration
                 this.CurrentDatabase.AddInParameter(cmd1, "IMUACT", DbType.String, "F");
                 this.CurrentDatabase.AddInParameter(cmd1, "INFIRMNUMBER", DbType.Int32, user.FirmNumber);
                 this.CurrentDatabase.AddInParameter(cmd1, "ICCLIENTBOID", DbType.String, string.Empty);
-                this.CurrentDatabase.AddInParameter(cmd1, " IDTRANDATE", DbType.String, TransDate.ToString("dd/MM/yyyy"));
+                this.CurrentDatabase.AddInParameter(cmd1, "IDTRANDATE", DbType.String, TransDate.ToString("dd/MM/yyyy"));
                 this.CurrentDatabase.AddInParameter(cmd1, "INFEESCODE", DbType.Double, null);
                 this.CurrentDatabase.AddInParameter(cmd1, "ICDESCRIPTION", DbType.String, string.Empty);
                 this.CurrentDatabase.AddInParameter(cmd1, "INAMOUNT", DbType.Double, null);
