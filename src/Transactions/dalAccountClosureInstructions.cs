@@ -150,7 +150,8 @@ namespace DataAccessLayer.Transactions
             if (HData.ClientWiseHolding_ErrorMessage.Substring(0, 2) == "99")
                 if (dsdetails != null && dsdetails.Tables.Contains("clientholding"))
                 {
-                    double dHolding = Convert.ToDouble(dsdetails.Tables["clientholding"].Compute("Sum(Value)", string.Empty));
+                    object oHolding = dsdetails.Tables["clientholding"].Compute("Sum(Value)", string.Empty);
+                    double dHolding = oHolding == DBNull.Value ? 0 : Convert.ToDouble(oHolding);
                     dt.Rows.Add(0, 0, Math.Round(dHolding, 2));
                 }
 
