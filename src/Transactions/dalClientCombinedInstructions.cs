@@ -20,6 +20,11 @@ public sealed class dalClientCombinedInstructions : DALBase
       vPerfix = result;
       return result;
    }
+
+   private static string sqlPerfix(string vPerfix)
+   {
+      return getPerfix(vPerfix).Replace("'", "''");
+   }
     public DataTable getSerialNo(modClientCombinedInstructions vmodClientCombinedInstructions)
     {
         DataSet ds = null;
@@ -28,7 +33,7 @@ public sealed class dalClientCombinedInstructions : DALBase
         {
            sqlText = string.Format("SELECT COUNT(*) FROM dpnsdl.TBLSERIALNO WHERE Nfirmnumber = {0} " +
                        " AND Nserialno = {1} AND Cslipbooktag = 'LN' and " +
-                       "cserialnopfx='{2}'", user.FirmNumber, vmodClientCombinedInstructions.SLIPNO,getPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
+                       "cserialnopfx='{2}'", user.FirmNumber, vmodClientCombinedInstructions.SLIPNO,sqlPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
 
             DbCommand cmd = CurrentDatabase.GetSqlStringCommand(sqlText);
             ds = CurrentDatabase.ExecuteDataSet(cmd);
@@ -96,14 +101,14 @@ public sealed class dalClientCombinedInstructions : DALBase
             sqlText.Append("	       dpnsdl.fnchkvalue('Clmast', nfirmnumber, tblclientchq.cclientboid) AS cclientname,tblclientchq.cstatus,	");
             sqlText.Append("	       dpnsdl.fnchkvalue('StatusCode', nfirmnumber, tblclientchq.cclientboid) AS statuscode,	");
            
-            sqlText.AppendFormat("	       dpnsdl.fn_getinstdet(nfirmnumber, tblclientchq.cclientboid, {0}, 'LN', 1, '','{1}') AS noofinst_totqty,	", vmodClientCombinedInstructions.SLIPNO,getPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
+            sqlText.AppendFormat("	       dpnsdl.fn_getinstdet(nfirmnumber, tblclientchq.cclientboid, {0}, 'LN', 1, '','{1}') AS noofinst_totqty,	", vmodClientCombinedInstructions.SLIPNO,sqlPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
            
             sqlText.Append("	       dpnsdl.fn_getinstdet(nfirmnumber,	");
             sqlText.Append("	                             tblclientchq.cclientboid,	");
             sqlText.Append("	                             " + vmodClientCombinedInstructions.SLIPNO + ",	");
             sqlText.Append("	                             'LN',	");
             sqlText.Append("	                             2,	");
-            sqlText.AppendFormat("	                             to_char(SYSDATE, 'dd/mm/yyyy'),'{0}') AS dpfinance,	",getPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
+            sqlText.AppendFormat("	                             to_char(SYSDATE, 'dd/mm/yyyy'),'{0}') AS dpfinance,	",sqlPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
             sqlText.Append("	       dpnsdl.fnchkvalue('Dormant', nfirmnumber, tblclientchq.cclientboid) AS dormant," );
             sqlText.Append("	       dpnsdl.fnchkvalue('ClStatus', nfirmnumber, tblclientchq.cclientboid) AS ClientStatus," );
             sqlText.Append("	      (dpnsdl.fnchkvalue('LastTran', nfirmnumber, tblclientchq.cclientboid)) AS lasttran," );
@@ -122,12 +127,12 @@ public sealed class dalClientCombinedInstructions : DALBase
             sqlText.Append("	                             " + vmodClientCombinedInstructions.SLIPNO + " ,	");
             sqlText.Append("	                             'LN',	");
             sqlText.Append("	                             3,	");
-            sqlText.AppendFormat("	                             to_char(SYSDATE, 'dd/mm/yyyy'),'{0}') AS issuedate	",getPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
+            sqlText.AppendFormat("	                             to_char(SYSDATE, 'dd/mm/yyyy'),'{0}') AS issuedate	",sqlPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
             sqlText.Append("	  FROM tblclientchq	");
             sqlText.AppendFormat("	WHERE tblclientchq.nfirmnumber = {0}",user.FirmNumber);
             sqlText.Append("	       AND nstartchequeno <= " + vmodClientCombinedInstructions.SLIPNO);
             sqlText.Append("	       AND nstartchequeno + ntotalcheques - 1 >= " + vmodClientCombinedInstructions.SLIPNO);
-            sqlText.AppendFormat("	       AND tblclientchq.cslipbooktag = 'LN'	and CSERIALNOPFX = '{0}'", getPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
+            sqlText.AppendFormat("	       AND tblclientchq.cslipbooktag = 'LN'	and CSERIALNOPFX = '{0}'", sqlPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
             sqlText.Append("	       And tblclientchq.cgiventopoa ='N'	");
             DbCommand cmd = CurrentDatabase.GetSqlStringCommand(Convert.ToString(sqlText));
             ds = CurrentDatabase.ExecuteDataSet(cmd);
@@ -164,7 +169,7 @@ public sealed class dalClientCombinedInstructions : DALBase
                                    Tbl904offmarket.Cotherdpid = Tblbpmast.Cbpid AND Tbl904offmarket.Cstatusflag = 'A' AND
                                    Tblbpmast.Cbprole = '03' AND Cslipbooktag = 'LN' AND Tbl904offmarket.Cmarketcode != '00' AND
                                    Nserialno = " + vmodClientCombinedInstructions.SLIPNO+"");
-            sqlText.AppendFormat(" and Cserialnopfx = '{0}'", getPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
+            sqlText.AppendFormat(" and Cserialnopfx = '{0}'", sqlPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
             if (user.IsBranchLogin) sqlText.Append(GetBranchQuery("Tbl904offmarket"));
             DbCommand cmd = CurrentDatabase.GetSqlStringCommand(Convert.ToString(sqlText));
             ds = CurrentDatabase.ExecuteDataSet(cmd);
@@ -197,7 +202,7 @@ public sealed class dalClientCombinedInstructions : DALBase
             sqlText.Append("	       AND Tbl904offmarket.Cstatusflag = 'A'	");
             sqlText.Append("	       AND Cslipbooktag = 'LN'	AND Tbl904offmarket.Cmarketcode = '00' ");
             sqlText.Append("	       AND Nserialno =" + vmodClientCombinedInstructions.SLIPNO +"");
-            sqlText.AppendFormat(" and Cserialnopfx = '{0}' ", getPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
+            sqlText.AppendFormat(" and Cserialnopfx = '{0}' ", sqlPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
             if (user.IsBranchLogin) sqlText.Append(GetBranchQuery("Tbl904offmarket"));
             DbCommand cmd = CurrentDatabase.GetSqlStringCommand(Convert.ToString(sqlText));
             ds = CurrentDatabase.ExecuteDataSet(cmd);
@@ -287,7 +292,7 @@ public sealed class dalClientCombinedInstructions : DALBase
             sqlText.Append("	       AND Tbl925interdepository.Cisincode = Tblisin.Cisincode AND	 Tbl925interdepository.Cccid = a.Cccid and ");
             sqlText.Append("	       Tbl925interdepository.Cmarketcode = a.Cmarketcode  AND Tbl925interdepository.Cstatusflag = 'A' ");
             sqlText.Append("	       AND  Nserialno = " + vmodClientCombinedInstructions.SLIPNO +" and Cslipbooktag = 'LN' AND Tbl925interdepository.Ninstructionmode = Tblinstructionmode.Ninstructionmode ");
-            sqlText.AppendFormat(" and Cserialnopfx = '{0}'", getPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
+            sqlText.AppendFormat(" and Cserialnopfx = '{0}'", sqlPerfix(vmodClientCombinedInstructions.CSERIALNOPFX));
             if (user.IsBranchLogin) sqlText.Append(GetBranchQuery("Tbl925interdepository"));
         
             DbCommand cmd = CurrentDatabase.GetSqlStringCommand(Convert.ToString(sqlText));
