@@ -81,16 +81,16 @@ namespace DataAccessLayer.Transactions
                 sbCourierSearchSql.AppendFormat(" And a.nfirmnumber = {0} ", user.FirmNumber);
 
                 if (!string.IsNullOrWhiteSpace(vmodCourierDetails.cType))
-                    sbCourierSearchSql.AppendFormat(" and a.ctype In ('{0}') ", vmodCourierDetails.cType);
+                    sbCourierSearchSql.AppendFormat(" and a.ctype In ('{0}') ", QuoteList(vmodCourierDetails.cType));
 
                 if (!string.IsNullOrWhiteSpace(vmodCourierDetails.Cdocumenttype))
-                    sbCourierSearchSql.AppendFormat(" and a.cdocumenttype In ('{0}') ", vmodCourierDetails.Cdocumenttype);
+                    sbCourierSearchSql.AppendFormat(" and a.cdocumenttype In ('{0}') ", QuoteList(vmodCourierDetails.Cdocumenttype));
 
                 if (!string.IsNullOrWhiteSpace(vmodCourierDetails.cDocType))
-                    sbCourierSearchSql.AppendFormat(" and a.ndocumentcode In ({0}) ", vmodCourierDetails.cDocType);
+                    sbCourierSearchSql.AppendFormat(" and a.ndocumentcode In ({0}) ", NumberList(vmodCourierDetails.cDocType));
 
                 if (!string.IsNullOrWhiteSpace(vmodCourierDetails.cStatus))
-                    sbCourierSearchSql.AppendFormat(" and a.npodstatus In ({0}) ", vmodCourierDetails.cStatus);
+                    sbCourierSearchSql.AppendFormat(" and a.npodstatus In ({0}) ", NumberList(vmodCourierDetails.cStatus));
 
                 sbCourierSearchSql.AppendFormat(" and a.dentrydate >= '{0:ddMMMyyyy}' ", vmodCourierDetails.dtFrDate);
                 sbCourierSearchSql.AppendFormat(" and a.dentrydate <= '{0:ddMMMyyyy}' ", vmodCourierDetails.dtToDate);
@@ -105,6 +105,22 @@ namespace DataAccessLayer.Transactions
             }
             return ds.Tables[0];
 
+        }
+
+        private static string QuoteList(string value)
+        {
+            string[] parts = value.Split(new[] { "','" }, StringSplitOptions.None);
+            for (int i = 0; i < parts.Length; i++)
+                parts[i] = parts[i].Replace("'", "''");
+            return string.Join("','", parts);
+        }
+
+        private static string NumberList(string value)
+        {
+            string[] parts = value.Split(',');
+            for (int i = 0; i < parts.Length; i++)
+                parts[i] = long.Parse(parts[i].Trim(), System.Globalization.CultureInfo.InvariantCulture).ToString(System.Globalization.CultureInfo.InvariantCulture);
+            return string.Join(",", parts);
         }
 
         public DataTable getCourierDocument(modCourierDetailsParam vmodCourierDetailsParam)
