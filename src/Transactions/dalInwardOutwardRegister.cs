@@ -133,6 +133,12 @@ namespace DataAccessLayer.Transactions
                 trans.Rollback();
                 Helper.SendException(ex);
             }
+            finally
+            {
+                trans.Dispose();
+                cn.Close();
+                cn.Dispose();
+            }
 
             if (vmodInwardOutwardRegister.ACTION == "Add")
                 return "99Inserted Successfully";
