@@ -154,7 +154,7 @@ namespace DataAccessLayer.Transactions
                 }
                 else if (vSlipReconciliationParam.cIT == "PP")
                 {
-                    sbQuery.Append(" SELECT Nserialno, Cisincode, Rtrim(Ltrim(Dpnsdl.Fnchkvalue('Isin', 2, Cisincode))) AS Ccompanyname, ");
+                    sbQuery.AppendFormat(" SELECT Nserialno, Cisincode, Rtrim(Ltrim(Dpnsdl.Fnchkvalue('Isin', {0}, Cisincode))) AS Ccompanyname, ", user.FirmNumber);
                     sbQuery.Append("        Nquantity, ' ' AS Dpid, ' ' AS Otherclientid, ");
                     sbQuery.Append("        Decode(Cstatusflag, ");
                     sbQuery.Append("                'A', ");
