@@ -68,7 +68,7 @@ namespace DataAccessLayer.Utility.Addon
                 ds = this.CurrentDatabase.ExecuteDataSet(objDBCommand);
             }
             
-            return ds.Tables[0];
+            return ds == null ? new DataTable() : ds.Tables[0];
         }
 
         public DataTable getClientBOID(modBillDeletion vmodBillDeletion)
@@ -99,7 +99,7 @@ namespace DataAccessLayer.Utility.Addon
                 ds = this.CurrentDatabase.ExecuteDataSet(objDBCommand);
             }
 
-            return ds.Tables[0];
+            return ds == null ? new DataTable() : ds.Tables[0];
         }
 
         public DataTable getClientDetails(modBillDeletion vmodBillDeletion)
@@ -141,8 +141,8 @@ namespace DataAccessLayer.Utility.Addon
             this.CurrentDatabase.AddInParameter(cmd, "ICBILLCRETERIA", System.Data.DbType.AnsiString, vmodBillDeletion.BillCriteria);
             this.CurrentDatabase.AddInParameter(cmd, "ICCLIENTCRITERIA", System.Data.DbType.AnsiString, vmodBillDeletion.ClientCodeCriteria);
             this.CurrentDatabase.AddInParameter(cmd, "ICUDSCRITERIA", System.Data.DbType.AnsiString, vmodBillDeletion.UDSCriteria);
-            this.CurrentDatabase.AddInParameter(cmd, "INFROMBILLNO", System.Data.DbType.Int32, Convert.ToInt32(vmodBillDeletion.FromBill));
-            this.CurrentDatabase.AddInParameter(cmd, "INTOBILLNO", System.Data.DbType.Int32, Convert.ToInt32(vmodBillDeletion.ToBill));
+            this.CurrentDatabase.AddInParameter(cmd, "INFROMBILLNO", System.Data.DbType.Int32, string.IsNullOrWhiteSpace(vmodBillDeletion.FromBill) ? 0 : Convert.ToInt32(vmodBillDeletion.FromBill));
+            this.CurrentDatabase.AddInParameter(cmd, "INTOBILLNO", System.Data.DbType.Int32, string.IsNullOrWhiteSpace(vmodBillDeletion.ToBill) ? 0 : Convert.ToInt32(vmodBillDeletion.ToBill));
             this.CurrentDatabase.AddInParameter(cmd, "ICFROMCLIENT", System.Data.DbType.AnsiString, vmodBillDeletion.FromBillClientCode);
             this.CurrentDatabase.AddInParameter(cmd, "ICTOCLIENT", System.Data.DbType.AnsiString, vmodBillDeletion.ToBillClientCode);
             this.CurrentDatabase.AddInParameter(cmd, "ICUDSFILENAME", System.Data.DbType.AnsiString, "");
