@@ -32,15 +32,15 @@ namespace DataAccessLayer.Utility.Audit_Trails
                 sbSql.AppendFormat("    And Tbldpstatus.Cdpstatus = Tblclmast.Cclientstatus ");
                 sbSql.AppendFormat("    And Trunc(Tblauditcldetail.Dmodifieddate) >= '{0:dd-MMM-yyyy}' ", vmodDetailReportparam.FromDate);
                 sbSql.AppendFormat("    And Trunc(Tblauditcldetail.Dmodifieddate) <= '{0:dd-MMM-yyyy}' ", vmodDetailReportparam.ToDate);
-                sbSql.AppendFormat("    And (Trim(Tblauditcldetail.Cclientaddress1old) <> Trim(Tblauditcldetail.Cclientaddress1new) Or ");
-                sbSql.AppendFormat("        Trim(Tblauditcldetail.Cclientaddress2old) <> Trim(Tblauditcldetail.Cclientaddress2new) Or ");
-                sbSql.AppendFormat("        Trim(Tblauditcldetail.Cclientaddress3old) <> Trim(Tblauditcldetail.Cclientaddress3new) Or ");
-                sbSql.AppendFormat("        Trim(Tblauditcldetail.Cclientaddress4old) <> Trim(Tblauditcldetail.Cclientaddress4new) Or ");
-                sbSql.AppendFormat("        Trim(Tblauditcldetail.Cclientpincodeold) <> Trim(Tblauditcldetail.Cclientpincodenew) Or ");
-                sbSql.AppendFormat("        Trim(Tblauditcldetail.Cclientfaxnoold) <> Trim(Cclientfaxnonew) Or ");
-                sbSql.AppendFormat("        Trim(Tblauditcldetail.Cclientmobilenoold) <> Trim(Cclientmobilenonew) Or ");
-                sbSql.AppendFormat("        Trim(Cemailaddressold) <> Trim(Cemailaddressnew) Or ");
-                sbSql.AppendFormat("        Trim(Tblauditcldetail.Cclienttelephonenoold) <> Trim(Cclienttelephonenonew)) ");
+                sbSql.AppendFormat("    And (Nvl(Trim(Tblauditcldetail.Cclientaddress1old), ' ') <> Nvl(Trim(Tblauditcldetail.Cclientaddress1new), ' ') Or ");
+                sbSql.AppendFormat("        Nvl(Trim(Tblauditcldetail.Cclientaddress2old), ' ') <> Nvl(Trim(Tblauditcldetail.Cclientaddress2new), ' ') Or ");
+                sbSql.AppendFormat("        Nvl(Trim(Tblauditcldetail.Cclientaddress3old), ' ') <> Nvl(Trim(Tblauditcldetail.Cclientaddress3new), ' ') Or ");
+                sbSql.AppendFormat("        Nvl(Trim(Tblauditcldetail.Cclientaddress4old), ' ') <> Nvl(Trim(Tblauditcldetail.Cclientaddress4new), ' ') Or ");
+                sbSql.AppendFormat("        Nvl(Trim(Tblauditcldetail.Cclientpincodeold), ' ') <> Nvl(Trim(Tblauditcldetail.Cclientpincodenew), ' ') Or ");
+                sbSql.AppendFormat("        Nvl(Trim(Tblauditcldetail.Cclientfaxnoold), ' ') <> Nvl(Trim(Cclientfaxnonew), ' ') Or ");
+                sbSql.AppendFormat("        Nvl(Trim(Tblauditcldetail.Cclientmobilenoold), ' ') <> Nvl(Trim(Cclientmobilenonew), ' ') Or ");
+                sbSql.AppendFormat("        Nvl(Trim(Cemailaddressold), ' ') <> Nvl(Trim(Cemailaddressnew), ' ') Or ");
+                sbSql.AppendFormat("        Nvl(Trim(Tblauditcldetail.Cclienttelephonenoold), ' ') <> Nvl(Trim(Cclienttelephonenonew), ' ')) ");
             }
             else if (vmodDetailReportparam.cboOption == "Bank Details")
             {
