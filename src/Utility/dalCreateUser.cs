@@ -74,7 +74,7 @@ namespace DataAccessLayer.Utility
             {
                 StringBuilder sqlCommand = new StringBuilder();
 
-                sqlCommand.Append("SELECT T1.Username AS Username, T2.Password AS Password, T1.Account_Status AS Account_Status,T1.Profile AS Profile ");
+                sqlCommand.Append("SELECT T1.Username AS Username, NULL AS Password, T1.Account_Status AS Account_Status,T1.Profile AS Profile ");
                 sqlCommand.Append("FROM Dba_Users T1, Sys.User$ T2 ");
                 sqlCommand.Append("WHERE T1.Username = T2.Name AND T1.Default_Tablespace = 'USR'" + "AND T1.Username != 'SYSTEM' and username=:userName");
 
