@@ -26,7 +26,7 @@ namespace DataAccessLayer.Utility
             try
             {
                 StringBuilder sqlCommand = new StringBuilder();
-                sqlCommand.Append(string.Format(" Select Distinct cmenuname From tbloptionhis where nfirmnumber={0} and to_char(ddatetime, 'dd/mm/yyyy')>='{1:dd/MM/yyyy}' and to_char(ddatetime, 'dd/mm/yyyy')<='{2:dd/MM/yyyy}'", user.FirmNumber, TransDate, Convert.ToDateTime(user.LoginTime)));
+                sqlCommand.Append(string.Format(" Select Distinct cmenuname From tbloptionhis where nfirmnumber={0} and to_char(ddatetime, 'yyyymmdd')>='{1:yyyyMMdd}' and to_char(ddatetime, 'yyyymmdd')<='{2:yyyyMMdd}'", user.FirmNumber, TransDate, Convert.ToDateTime(user.LoginTime)));
                 DbCommand dbCommand = CurrentDatabase.GetSqlStringCommand(Convert.ToString(sqlCommand));
                 ds = CurrentDatabase.ExecuteDataSet(dbCommand);
 
@@ -213,14 +213,14 @@ namespace DataAccessLayer.Utility
             {
                 StringBuilder sqlCommand = new StringBuilder();
                 
-                sqlCommand.Append(" select to_char(ddatetime, 'hh') as CHOURS, count(*) as TOTALCOUNT");
+                sqlCommand.Append(" select to_char(ddatetime, 'hh24') as CHOURS, count(*) as TOTALCOUNT");
                 sqlCommand.Append(" from tbloptionhis");
                 sqlCommand.Append(string.Format("  where nfirmnumber = {0}", user.FirmNumber));
                 if (!vmodDailyHit.MenuChecked)
                     sqlCommand.Append(" and cmenuname=:menuName ");
                 if (!vmodDailyHit.MenuOperator)
                     sqlCommand.Append(" and coperator=:operatorName ");
-                sqlCommand.Append(string.Format("   and to_char(ddatetime, 'dd/mm/yyyy') = '{0:dd/MM/yyyy}'"+"  group by to_char(ddatetime, 'hh')",Convert.ToDateTime(vmodDailyHit.FromDate)));
+                sqlCommand.Append(string.Format("   and to_char(ddatetime, 'dd/mm/yyyy') = '{0:dd/MM/yyyy}'"+"  group by to_char(ddatetime, 'hh24')",Convert.ToDateTime(vmodDailyHit.FromDate)));
 
 
 
