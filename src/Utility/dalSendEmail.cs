@@ -256,6 +256,12 @@ namespace DataAccessLayer.Utility
                 transaction.Rollback();
                 Helper.SendException(ex);
             }
+            finally
+            {
+                transaction.Dispose();
+                myOracleConnectionQryDatabase.Close();
+                myOracleConnectionQryDatabase.Dispose();
+            }
 
             return strReturn;
         }
