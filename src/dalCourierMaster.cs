@@ -28,6 +28,7 @@ namespace DataAccessLayer
             objAPC_CourierMaster.OraConnection = CurrentDatabase;
 
             ReturnValue = objAPC_CourierMaster.AddEditDelete(user.LoginName, EncryptionUtility.Decrypt(user.Password), user.DataString, user.FirmNumber, EntryCode, CourierCode, CourierName, CourierAddress1, CourierAddress2, CourierAddress3, CourierCountry, CourierState, CourierCity, CourierPin, CourierPhone1, CourierPhone2, CourierFax, CourierEmail, CourierContactPersonName, CourierContactPersonDesignation, ref ErrorMessage);
+            if (ExceptionFormating.HasError(ErrorMessage)) { ExceptionFormating.SendException(ErrorMessage); }
             return ReturnValue;
         }
     }
