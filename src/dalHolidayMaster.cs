@@ -17,7 +17,7 @@ namespace DataAccessLayer
             APC_HolidayMaster objAPC_HolidayMaster = new APC_HolidayMaster();
             objAPC_HolidayMaster.OraConnection = CurrentDatabase;
 
-            HolidayMaster = objAPC_HolidayMaster.HolidayMaster(user.LoginName, EncryptionUtility.Decrypt(user.Password), user.DataString, user.FirmNumber, user.FinancialYear, user.FiredFrom, ref ErrorMessage);
+            HolidayMaster = objAPC_HolidayMaster.HolidayMaster(user.LoginName, EncryptionUtility.Decrypt(user.Password), user.DataString, user.FirmNumber, FinancialYear, user.FiredFrom, ref ErrorMessage);
             if (ExceptionFormating.HasError(ErrorMessage)) { ExceptionFormating.SendException(ErrorMessage); }
             return HolidayMaster;
         }
@@ -29,6 +29,7 @@ namespace DataAccessLayer
             objAPC_HolidayMaster.OraConnection = CurrentDatabase;
 
             string ReturnValue = objAPC_HolidayMaster.AddEditDelete(user.LoginName, EncryptionUtility.Decrypt(user.Password), user.DataString, user.FirmNumber, EntryCode, FinancialYear, HolidayDate, HolidayDescription, ref ErrorMessage);
+            if (ExceptionFormating.HasError(ErrorMessage)) { ExceptionFormating.SendException(ErrorMessage); }
             return ReturnValue;
         }
     }
