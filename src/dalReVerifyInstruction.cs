@@ -227,6 +227,7 @@ namespace DataAccessLayer
                 CurrentDatabase.AddInParameter(cmd, "infirmnumber", DbType.Int32, user.FirmNumber);
                 switch (modReVerifyInstruction.InstructionType)
                 {
+                    case InstructionType.OnMarketOnMarket:
                     case InstructionType.BitMarketOnMarket:
                     case InstructionType.OnMarketBitMarket:
                         CurrentDatabase.AddInParameter(cmd, "inoption", DbType.Int32, 0);
