@@ -181,6 +181,7 @@ namespace DataAccessLayer
                 CurrentDatabase.AddInParameter(cmd, "infirmnumber", DbType.Int32, user.FirmNumber);
                 switch (modVerifyInstruction.InstructionType)
                 {
+                    case InstructionType.Demat_Request:
                     case InstructionType.Repledge_Request:
                     case InstructionType.Return_Repledge_Request:
                         CurrentDatabase.AddInParameter(cmd, "inoption", DbType.Int32, 0);
