@@ -38,6 +38,9 @@ namespace DataAccessLayer
             string sReturnValue = apcObj.AddEditDelete(user.LoginName, Model.Helper.EncryptionUtility.Decrypt(user.Password), user.DataString, user.FirmNumber, EntryCode,
                                                         RemissierCode, RemissierName, RemissierAddress1, RemissierAddress2, RemissierAddress3, ref sResult);
 
+            if (ExceptionFormating.HasError(sResult))
+                ExceptionFormating.SendException(sResult);
+
             return sReturnValue;
         }
 
