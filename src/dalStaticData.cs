@@ -64,7 +64,7 @@ namespace DataAccessLayer
         {
             try
             {
-                OracleQuery.Append(" select caccountname AS CBANKNAME, caccountcode AS CBANKCODE ");
+                OracleQuery.Clear().Append(" select caccountname AS CBANKNAME, caccountcode AS CBANKCODE ");
                 OracleQuery.Append(" from TBLGENERALACCT ");
                 OracleQuery.Append(" where cgroupcode = 'BANKACCTS' ");
                 if (user.IsBranchLogin)
@@ -91,7 +91,7 @@ namespace DataAccessLayer
         {
             try
             {
-                OracleQuery.Append(" SELECT ");
+                OracleQuery.Clear().Append(" SELECT ");
                 OracleQuery.Append(" CACCOUNTGROUPCODE,CACCOUNTGROUPTYPE ");
                 OracleQuery.Append(" FROM TBLACCOUNTGROUP ");
                 OracleQuery.Append(String.Format("ORDER BY CACCOUNTGROUPCODE", user.FirmNumber));
@@ -117,7 +117,7 @@ namespace DataAccessLayer
         {
             try
             {
-                OracleQuery.Append(" SELECT ");
+                OracleQuery.Clear().Append(" SELECT ");
                 OracleQuery.Append(" CZOCODE,CZONAME ");
                 OracleQuery.Append(" FROM TBLZOMAST ");
                 OracleQuery.Append(String.Format("WHERE NFIRMNUMBER={0} ORDER BY CZOCODE", user.FirmNumber));
@@ -143,7 +143,7 @@ namespace DataAccessLayer
         {
             try
             {
-                OracleQuery.Append(" SELECT ");
+                OracleQuery.Clear().Append(" SELECT ");
                 OracleQuery.Append(" CROCODE,CRONAME ");
                 OracleQuery.Append(" FROM TBLROMAST ");
                 OracleQuery.Append(String.Format("WHERE NFIRMNUMBER={0} ORDER BY CROCODE", user.FirmNumber));
@@ -169,7 +169,7 @@ namespace DataAccessLayer
         {
             try
             {
-                OracleQuery.Append(string.Format("SELECT CBRANCHCODE,CBRANCHNAME FROM TBLBRMAST WHERE NFIRMNUMBER ={0} ", user.FirmNumber));
+                OracleQuery.Clear().Append(string.Format("SELECT CBRANCHCODE,CBRANCHNAME FROM TBLBRMAST WHERE NFIRMNUMBER ={0} ", user.FirmNumber));
                 if (user.IsBranchLogin)
                     OracleQuery.Append(GetBranchQuery("TBLBRMAST"));
                 OracleQuery.Append(" ORDER BY CBRANCHNAME ");
