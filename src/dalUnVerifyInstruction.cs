@@ -155,6 +155,7 @@ namespace DataAccessLayer
                         strQuery.Append("	   And tbl907intersettle.ctomarketcode = tm.cmarketcode ");
                         strQuery.Append("	   And tbl907intersettle.cotherccid = tm.cccid ");
                         strQuery.Append("	  And cstatusflag = 'V' ");
+                        strQuery.Append("	  And tbl907intersettle.nfirmnumber = " + user.FirmNumber);
 
                         if (user.IsBranchLogin)
                             strQuery.Append(this.GetBranchQuery("tbl907intersettle"));
@@ -240,6 +241,8 @@ namespace DataAccessLayer
     And TBL940941ACTRANSMISSIONCLOSURE.NFILETYPE = " + (modVerifyInstruction.InstructionType == Settings.InstructionType.OffMarketConversion ? 941 : 940) + @"
     And TBL940941ACTRANSMISSIONCLOSURE.CSTATUSFLAG = 'V'
 	");
+                        if (user.IsBranchLogin)
+                            strQuery.Append(this.GetBranchQuery("TBL940941ACTRANSMISSIONCLOSURE"));
                         break;
                 }
                 var filterParameters = new List<KeyValuePair<string, string>>();
