@@ -195,6 +195,8 @@ namespace DataAccessLayer
                     OracleQuery.Append(String.Format("    And Tbl940941actransmissionclosure.Nfiletype = {0}", modVerifyInstruction.InstructionType == InstructionType.ACTransmission ? 941 : 940));
                     OracleQuery = AppendFilterCondition(OracleQuery, modVerifyInstruction, entryMethod);
                     OracleQuery.Append("    And Tbl940941actransmissionclosure.Cstatusflag = 'A'");
+                    if (user.IsBranchLogin)
+                        OracleQuery.Append(GetBranchQuery("Tbl940941actransmissionclosure"));
                 }
                 if (!String.IsNullOrWhiteSpace(Convert.ToString(OracleQuery)))
                 {
