@@ -52,6 +52,8 @@ namespace DataAccessLayer
 
 
                 Result = Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "ORESULT"));
+                ReadOutputs(cmd, ref iBalance, ref sOutDmatDateTimeSPpending, ref sOutDmatDateTimeSPdispatched, ref sOutDmatDateTimeSPdelivered,
+                            ref sOutDmatDateTimeCP, ref sOutDmatDate, ref sOutResult, ref sOutReasonCode, ref sOutReasonDesc, ref ssrlSlNo);
 
             }
             catch (Exception ex)
@@ -98,6 +100,8 @@ namespace DataAccessLayer
 
 
                 Result = Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "ORESULT"));
+                ReadOutputs(cmd, ref iBalance, ref sOutDmatDateTimeSPpending, ref sOutDmatDateTimeSPdispatched, ref sOutDmatDateTimeSPdelivered,
+                            ref sOutDmatDateTimeCP, ref sOutDmatDate, ref sOutResult, ref sOutReasonCode, ref sOutReasonDesc, ref ssrlSlNo);
 
             }
             catch (Exception ex)
@@ -137,6 +141,8 @@ namespace DataAccessLayer
                 CurrentDatabase.ExecuteNonQuery(cmd);
 
                 Result = Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "ORESULT"));
+                ReadOutputs(cmd, ref iBalance, ref sOutDmatDateTimeSPpending, ref sOutDmatDateTimeSPdispatched, ref sOutDmatDateTimeSPdelivered,
+                            ref sOutDmatDateTimeCP, ref sOutDmatDate, ref sOutResult, ref sOutReasonCode, ref sOutReasonDesc, ref ssrlSlNo);
 
             }
             catch (Exception ex)
@@ -147,6 +153,25 @@ namespace DataAccessLayer
         }
 
         #endregion
+
+        /// <summary>
+        /// Copies the opening balance procedures' out-parameters into the caller's ref arguments.
+        /// </summary>
+        private void ReadOutputs(DbCommand cmd, ref int iBalance, ref string sOutDmatDateTimeSPpending, ref string sOutDmatDateTimeSPdispatched,
+                                 ref string sOutDmatDateTimeSPdelivered, ref string sOutDmatDateTimeCP, ref string sOutDmatDate, ref string sOutResult,
+                                 ref string sOutReasonCode, ref string sOutReasonDesc, ref string ssrlSlNo)
+        {
+            int.TryParse(Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "ONBALANCE")), out iBalance);
+            sOutDmatDateTimeSPpending = Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "ODMATDTSPPEND"));
+            sOutDmatDateTimeSPdispatched = Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "ODMATDTSPDISP"));
+            sOutDmatDateTimeSPdelivered = Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "ODMATDTSPDELIV"));
+            sOutDmatDateTimeCP = Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "ODMATDTCP"));
+            sOutDmatDate = Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "ODMATDate"));
+            sOutResult = Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "ORESULT"));
+            sOutReasonCode = Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "OREASONCODE"));
+            sOutReasonDesc = Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "OREASONDESC"));
+            ssrlSlNo = Convert.ToString(CurrentDatabase.GetParameterValue(cmd, "ORETURNSRLNODT"));
+        }
 
     }
 
