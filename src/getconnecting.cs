@@ -9,7 +9,7 @@ namespace DataAccessLayer
 
 		public static SqlConnection getconnected()
 		{
-			if (conn == null)
+			if (conn == null || conn.State != System.Data.ConnectionState.Open)
 			{
 				conn = new SqlConnection();
                 conn.ConnectionString = ConfigurationManager.ConnectionStrings["connected"].ToString();
