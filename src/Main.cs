@@ -9,7 +9,7 @@ namespace DataAccessLayer
         static SqlCommand cmd;
         public void accountantparceldeliveryform(PropertiesLayer P)
         {
-            using (cmd = new SqlCommand())
+            using (SqlCommand cmd = new SqlCommand())
             {
                 //Specifing the command type
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -28,7 +28,7 @@ namespace DataAccessLayer
         }
         public void customerbookingform(PropertiesLayer P)
         {
-            using(cmd= new SqlCommand())
+            using(SqlCommand cmd= new SqlCommand())
             {
                 //Specifing the command type
                 cmd.CommandType = CommandType.StoredProcedure;
