@@ -23,6 +23,8 @@ namespace DataAccessLayer.MISReports
                
                 dtData = oAPC_ClientChargesBifurcation.ClientChargesBifurcation(this.user.LoginName, Model.Helper.EncryptionUtility.Decrypt(this.user.Password), this.user.DataString, this.user.FirmNumber,
                                                                        Convert.ToDateTime(vClientChargesBifurcationParam.FromDate), Convert.ToDateTime(vClientChargesBifurcationParam.ToDate), this.user.FiredFrom, ref strDpActErrMsg);
+                if (Model.ExceptionFormating.HasError(strDpActErrMsg))
+                    Model.ExceptionFormating.SendException(strDpActErrMsg);
             }
             catch (Exception ex)
             {

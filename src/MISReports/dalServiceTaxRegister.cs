@@ -32,6 +32,8 @@ namespace DataAccessLayer.MISReports
                     vIsSummaryDetailRegister == "S" ? APC_ServiceTaxRegister.STRegisterOption.Summary  :
                     (vIsSummaryDetailRegister == "D" ? APC_ServiceTaxRegister.STRegisterOption.Details  : APC_ServiceTaxRegister.STRegisterOption.All),
                     user.FiredFrom, ref strError);
+                if (Model.ExceptionFormating.HasError(strError))
+                    Model.ExceptionFormating.SendException(strError);
             }
             catch (Exception exp)
             {

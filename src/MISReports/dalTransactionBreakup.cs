@@ -38,6 +38,8 @@ namespace DataAccessLayer.MISReports
                     user.FirmNumber, Convert.ToDateTime(vTransactionBreakupParam.FromDate), Convert.ToDateTime(vTransactionBreakupParam.ToDate),
                     vTransactionBreakupParam.FromClientCode, vTransactionBreakupParam.ToClientCode, vTransactionBreakupParam.FromName, vTransactionBreakupParam.ToName,
                     vTransactionBreakupParam.UDSClients, user.FiredFrom, ref strError);
+                if (Model.ExceptionFormating.HasError(strError))
+                    Model.ExceptionFormating.SendException(strError);
 
             }
             catch (Exception exp)

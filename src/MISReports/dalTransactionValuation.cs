@@ -37,6 +37,8 @@ namespace DataAccessLayer.MISReports
                     Convert.ToDateTime(vTransactionValuationParam.ToDate), vTransactionValuationParam.FromClientCode, vTransactionValuationParam.ToClientCode,
                     vTransactionValuationParam.FromName, vTransactionValuationParam.ToName, vTransactionValuationParam.UDSClients,
                     vTransactionValuationParam.BranchCode, user.FiredFrom, ref strError);
+                if (Model.ExceptionFormating.HasError(strError))
+                    Model.ExceptionFormating.SendException(strError);
 
             }
             catch (Exception exp)

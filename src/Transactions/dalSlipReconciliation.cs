@@ -34,6 +34,8 @@ namespace DataAccessLayer.Transactions
                     Convert.ToDateTime(vSlipReconciliationParam.ToDate), vSlipReconciliationParam.nInstruction,
                     vSlipReconciliationParam.nStatus, vSlipReconciliationParam.nMode, vSlipReconciliationParam.BranchCode, user.FiredFrom,
                     out result);
+                if (Model.ExceptionFormating.HasError(result))
+                    Model.ExceptionFormating.SendException(result);
 
             }
             catch (Exception ex)

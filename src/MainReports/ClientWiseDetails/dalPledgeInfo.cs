@@ -40,8 +40,8 @@ namespace DataAccessLayer.MainReports.ClientWiseDetails
                                                     APC_PledgeInformation.PledgeReportType.PledgeeWisePledgeInfo, this.user.FirmNumber,
                                                     this.user.FiredFrom, out cResult);
 
-            if (dtResult.Rows.Count == 0) ExceptionFormating.SendException("No Records Found.");
             if (ExceptionFormating.HasError(cResult)) ExceptionFormating.SendException(cResult);
+            if (dtResult.Rows.Count == 0) ExceptionFormating.SendException("No Records Found.");
             return dtResult;
         }
 
