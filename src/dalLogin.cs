@@ -187,7 +187,8 @@ namespace DataAccessLayer
             System.Data.DataSet ds = null;
             try
             {
-                ((dynamic)DBConnection.OraConnection(DBConnection.getConnectionString(user), true)).Open();
+                using (dynamic vConnection = DBConnection.OraConnection(DBConnection.getConnectionString(user), true))
+                    vConnection.Open();
 
                 StringBuilder strSQL = new StringBuilder();
                 strSQL.Append("select VALUE from v$parameter where name='utl_file_dir'");

@@ -101,6 +101,12 @@ namespace DataAccessLayer.Masters
                 transaction.Rollback();
                 Helper.SendException(e);
             }
+            finally
+            {
+                transaction.Dispose();
+                conn.Close();
+                conn.Dispose();
+            }
             return strReturn;
         }
 

@@ -93,6 +93,12 @@ namespace DataAccessLayer.Utility
 
                 Helper.SendException(e);
             }
+            finally
+            {
+                objTransaction.Dispose();
+                objConnection.Close();
+                objConnection.Dispose();
+            }
             pstrMessage = "Records Saved Successfully.";
 
             return pstrMessage;
