@@ -19,7 +19,7 @@ namespace DataAccessLayer.Masters.Slipbook
             string Sql = string.Empty;
 
             Sql = string.Format(@"Select Cclientboid,
-                                        Dpnsdl.Fnchkvalue('Clmast', 2, Cclientboid) CCLIENTNAME,
+                                        Dpnsdl.Fnchkvalue('Clmast', {0}, Cclientboid) CCLIENTNAME,
                                         Decode(Rtrim(Cslipbooktag),
                                             'L',
                                             'Account Transfer',

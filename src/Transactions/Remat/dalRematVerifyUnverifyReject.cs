@@ -65,10 +65,10 @@ namespace DataAccessLayer.Transactions.Remat
                 strSQL.Append("       DeCode(NTYPEOFSECURITIES,1, 'Equity', 2, 'Debentures', 3,'Bonds',");
                 strSQL.Append("            4,'Units', 5,'Others') As CTYPEOFSECURITIES,");
                 strSQL.Append("   DeCode(CTYPEOFLOT, 'M', 'Market Lot', 'Jumbo') As CTYPEOFLOT, 'N',");
-                strSQL.Append("      dpnsdl.fnchkvalue('Clmast', 2, CCLIENTBOID) CCLIENTNAME,");
+                strSQL.Append("      dpnsdl.fnchkvalue('Clmast', Nfirmnumber, CCLIENTBOID) CCLIENTNAME,");
                 strSQL.Append(" Dpnsdl.Fnchkvalue('BranchCode', Nfirmnumber, Cclientboid) As Cbranchcode, Dpnsdl.Fnchkvalue('BranchName', Nfirmnumber, Cclientboid) As Cbranchname,");
                 strSQL.Append(" Dpnsdl.Fnchkvalue('FamilyCode', Nfirmnumber, Cclientboid) As Cfamilycode, Dpnsdl.Fnchkvalue('FamilyName', Nfirmnumber, Cclientboid) As Cfamilyname,");
-                strSQL.Append("    dpnsdl.fnchkvalue('Isin', 2, CISINCODE) ccompanyname,");
+                strSQL.Append("    dpnsdl.fnchkvalue('Isin', Nfirmnumber, CISINCODE) ccompanyname,");
                 strSQL.Append("      CMAKER,CCHECKER, NTRANSACTION,");
                 strSQL.Append("    Chr(160) || To_Char(DENTRYDATE, 'DD/MM/YYYY'),");
                 strSQL.Append("      csecondholder, cthirdholder,tbllockincode.clockindescription ");
