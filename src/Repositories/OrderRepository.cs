@@ -32,6 +32,7 @@ namespace DataAccessLayer.Repositories
         public async Task<IEnumerable<Order>> GetAllWhereDefaultTrueAndCustomerIdPaginated(int page, int pageSize, int id)
         {
             var list = await GetDbSet().Where(o => o.Customer.Id == id && o.IsDefault)
+                                       .OrderBy(o => o.Date)
                                        .Skip((page - 1) * pageSize).Take(pageSize).ToListAsync();
             return Mapper.Map<IEnumerable<Order>>(list);
         }
