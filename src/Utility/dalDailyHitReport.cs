@@ -44,7 +44,7 @@ namespace DataAccessLayer.Utility
             try
             {
                 StringBuilder sqlCommand = new StringBuilder();
-                sqlCommand.Append(string.Format(" select distinct coperator from tbloptionhis where nfirmnumber={0} and to_char(ddatetime, 'dd/mm/yyyy')>='{1:dd/MM/yyyy}'  and to_char(ddatetime, 'dd/mm/yyyy')<='{2:dd/MM/yyyy}'", user.FirmNumber, TransDate, Convert.ToDateTime(user.LoginTime)));
+                sqlCommand.Append(string.Format(" select distinct coperator from tbloptionhis where nfirmnumber={0} and to_char(ddatetime, 'yyyymmdd')>='{1:yyyyMMdd}'  and to_char(ddatetime, 'yyyymmdd')<='{2:yyyyMMdd}'", user.FirmNumber, TransDate, Convert.ToDateTime(user.LoginTime)));
                 DbCommand dbCommand = CurrentDatabase.GetSqlStringCommand(Convert.ToString(sqlCommand));
                 ds = CurrentDatabase.ExecuteDataSet(dbCommand);
 
