@@ -49,7 +49,7 @@ namespace DataAccessLayer.MainReports.Letters
                 strBuilder.AppendFormat("    and TBLAUDITCLDETAIL.nfirmnumber = {0} ", this.user.FirmNumber);
                 strBuilder.Append("    and tblclmast.cclientstatus = '01' ");
                 strBuilder.AppendFormat("    And TBLAUDITCLDETAIL.dmodifieddate >= to_date('{0}','dd/MM/yyyy') ", string.Format("{0:dd/MM/yyyy}", vChangeOfAddressParam.FromDate));
-                strBuilder.AppendFormat("    And TBLAUDITCLDETAIL.dmodifieddate <= to_date('{0}','dd/MM/yyyy') ", string.Format("{0:dd/MM/yyyy}", vChangeOfAddressParam.ToDate));
+                strBuilder.AppendFormat("    And TBLAUDITCLDETAIL.dmodifieddate < to_date('{0}','dd/MM/yyyy') + 1 ", string.Format("{0:dd/MM/yyyy}", vChangeOfAddressParam.ToDate));
 
 
                 if (!string.IsNullOrWhiteSpace(vChangeOfAddressParam.BranchCode))//BRANCH WISE SELECTION
