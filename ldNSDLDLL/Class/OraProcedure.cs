@@ -37,12 +37,16 @@ namespace ldNSDLDLL.Class
         }
 
         /// <summary>
-        /// Runs the procedure and returns the table of its one cursor.
+        /// Runs the procedure and returns the table of its one cursor, in no DataSet, so that the caller can add it to its own.
         /// </summary>
         public static DataTable ExecuteTable(Database OraConnection, DbCommand dbCommand, string vCursorName, out string ErrorMessage)
         {
             DataSet ds = ExecuteDataSet(OraConnection, dbCommand, out ErrorMessage, vCursorName);
-            return ds == null ? null : ds.Tables[0];
+            if (ds == null)
+                return null;
+            DataTable dt = ds.Tables[0];
+            ds.Tables.Remove(dt);
+            return dt;
         }
 
         /// <summary>
