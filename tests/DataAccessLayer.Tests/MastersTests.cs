@@ -45,5 +45,13 @@ namespace DataAccessLayer.Tests
 
             Assert.Equal(string.Empty, new dalLookupDetails(TestUsers.Create()).DeleteDetails(oParam));
         }
+
+        [Fact]
+        public void ConfigVoucherSeries_NoServer_RaisesTheProceduresMessageAsAnError()
+        {
+            CustomException ex = Assert.Throws<CustomException>(() => new dalVoucherSeries(TestUsers.Create()).ConfigVoucherSeries(new modVoucherSeries { action = "Add" }));
+
+            Assert.StartsWith("ORA-", ex.Message);
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Model.MainReports;
 using Model.Settings;
 using Xunit;
+using Model;
 
 namespace DataAccessLayer.Tests
 {
@@ -36,6 +37,21 @@ namespace DataAccessLayer.Tests
             Assert.False(vResult);
             Assert.StartsWith("ORA-", vError);
             Assert.Null(vUserBranchList);
+        }
+
+        [Fact]
+        public void MasterSaves_NoServer_RaiseTheProceduresMessageAsAnError()
+        {
+            Func<object>[] vSaves =
+            {
+                () => new dalSubFamilyMaster(TestUsers.Create()).ConfigSubFamilyMaster("Add", "SF01", "Sub family", "F01", "", "", "", "", "", "", ""),
+                () => new dalRemissierMaster(TestUsers.Create()).SetRemissierMaster("Add", "R01", "Remissier", "", "", ""),
+                () => new dalCourierMaster(TestUsers.Create()).ConfigCourierMaster("Add", "C01", "Courier", "", "", "", "", "", "", "", "", "", "", "", "", ""),
+                () => new dalHolidayMaster(TestUsers.Create()).ConfigHolidayMaster("Add", "2024-2025", "01/05/2024", "Holiday")
+            };
+
+            foreach (Func<object> vSave in vSaves)
+                Assert.StartsWith("ORA-", Assert.Throws<CustomException>(vSave).Message);
         }
     }
 }

@@ -38,6 +38,21 @@ namespace DataAccessLayer.Tests
 
             Assert.Equal("[{\"Id\":\"1\",\"Name\":\"Ann\"},{\"Id\":\"2\",\"Name\":\"Bob\"}]", new SqlHelper().DataTableToJsonWithStringBuilder(dt));
             Assert.Equal(string.Empty, new SqlHelper().DataTableToJsonWithStringBuilder(new DataTable()));
+
+            dt.Rows.Add(3, "Say \"hi\"\\\n");
+            Assert.EndsWith("{\"Id\":\"3\",\"Name\":\"Say \\\"hi\\\"\\\\\\n\"}]", new SqlHelper().DataTableToJsonWithStringBuilder(dt));
+        }
+
+        [Fact]
+        public void FilterDataPageWise_PagePastTheEndOfATableInADataSet_GivesItsRows()
+        {
+            DataTable dt = Numbers(3);
+            new DataSet().Tables.Add(dt);
+
+            DataSet ds = new SqlHelper().FilterDataPageWise(dt, 5, 2);
+
+            Assert.Equal(3, ds.Tables[0].Rows.Count);
+            Assert.Equal(3, ds.Tables[1].Rows[0]["RecordCount"]);
         }
     }
 }

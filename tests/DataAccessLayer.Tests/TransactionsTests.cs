@@ -2,6 +2,9 @@ using DataAccessLayer.Transactions;
 using DataAccessLayer.Transactions.BankReconciliation;
 using ldNSDLDLL.Class.Transactions.BankReconciliation;
 using Xunit;
+using System;
+using Model;
+using Model.Transactions;
 
 namespace DataAccessLayer.Tests
 {
@@ -37,6 +40,16 @@ namespace DataAccessLayer.Tests
         public void ManualReconcilation_Recotype_ReadsTheManualScreensChoices(string vChoice, APC_ManualBankReconciliation.ReconciliationType vExpected)
         {
             Assert.Equal(vExpected, new dalManualReconcilation(TestUsers.Create()).Recotype(vChoice));
+        }
+
+        [Fact]
+        public void GetSlipReconciliationDetails_NoServer_RaisesTheProceduresMessage()
+        {
+            dalSlipReconciliation oDal = new dalSlipReconciliation(TestUsers.Create());
+
+            CustomException ex = Assert.Throws<CustomException>(() => oDal.getSlipReconciliationDetails(new SlipReconciliationParam { FromDate = DateTime.Today, ToDate = DateTime.Today }));
+
+            Assert.StartsWith("ORA-", ex.Message);
         }
     }
 }

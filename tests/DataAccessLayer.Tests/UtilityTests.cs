@@ -6,6 +6,8 @@ using Model;
 using Model.Settings;
 using Model.Utility;
 using Xunit;
+using DataAccessLayer.Utility.Addon;
+using Model.Utility.Addon;
 
 namespace DataAccessLayer.Tests
 {
@@ -49,6 +51,15 @@ namespace DataAccessLayer.Tests
 
             Assert.Equal(ExceptionType.Error, ex.ExceptionType);
             Assert.StartsWith("ORA-", ex.Message);
+        }
+
+        [Fact]
+        public void GetBillNoAndClientBOID_NoFromBillOrClient_AreEmptyWithoutAQuery()
+        {
+            dalBillDeletion oDal = new dalBillDeletion(TestUsers.Create());
+
+            Assert.Equal(0, oDal.getBillNo(new modBillDeletion { ToBill = "12" }).Rows.Count);
+            Assert.Equal(0, oDal.getClientBOID(new modBillDeletion()).Rows.Count);
         }
     }
 }
