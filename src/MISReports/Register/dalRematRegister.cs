@@ -35,18 +35,18 @@ namespace DataAccessLayer.MISReports.Register
                     _aPC_RematAgingAnalysis_RematRequestType = (ldNSDLDLL.Class.Reports.MIS.APC_RematAgeingAnalysis.RematRequestType)2;
                     break;
             }
-            APC_RematRegister _orMSPCGL501509 = new APC_RematRegister();
-            APC_RematAgeingAnalysis _orMSPCGL501509RematAgingAnalysis = new APC_RematAgeingAnalysis();
+            APC_RematRegister oRematRegister = new APC_RematRegister();
+            APC_RematAgeingAnalysis oRematAgingAnalysis = new APC_RematAgeingAnalysis();
 
-            _orMSPCGL501509.OraConnection = this.CurrentDatabase;
-            _orMSPCGL501509RematAgingAnalysis.OraConnection = this.CurrentDatabase;
+            oRematRegister.OraConnection = this.CurrentDatabase;
+            oRematAgingAnalysis.OraConnection = this.CurrentDatabase;
 
             //To store result
             DataTable dtRematAgingResult = new DataTable();
             //To store error result
             string _ErrorMessage = "";
 
-            dtRematAgingResult = _orMSPCGL501509RematAgingAnalysis.RematAgeingAnalysis(user.LoginName, EncryptionUtility.Decrypt(user.Password), user.DataString, user.FirmNumber, Convert.ToDateTime(vmodRematRegisterParam.FromDate), Convert.ToDateTime(vmodRematRegisterParam.ToDate), _aPC_RematAgingAnalysis_RematRequestType, 0, string.Empty, string.Empty, string.Empty, string.Empty, user.FiredFrom, ref _ErrorMessage, vmodRematRegisterParam.CHKVALUATION);
+            dtRematAgingResult = oRematAgingAnalysis.RematAgeingAnalysis(user.LoginName, EncryptionUtility.Decrypt(user.Password), user.DataString, user.FirmNumber, Convert.ToDateTime(vmodRematRegisterParam.FromDate), Convert.ToDateTime(vmodRematRegisterParam.ToDate), _aPC_RematAgingAnalysis_RematRequestType, 0, string.Empty, string.Empty, string.Empty, string.Empty, user.FiredFrom, ref _ErrorMessage, vmodRematRegisterParam.CHKVALUATION);
             if (ExceptionFormating.HasError(_ErrorMessage)) ExceptionFormating.SendException(_ErrorMessage);
             return dtRematAgingResult;
         }
