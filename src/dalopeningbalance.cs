@@ -28,7 +28,7 @@ namespace DataAccessLayer
             string Result;
             try
             {
-                DbCommand cmd = (DbCommand)CurrentDatabase.GetStoredProcCommand("GETOPENINGBALANCE");
+                DbCommand cmd = CurrentDatabase.GetStoredProcCommand("GETOPENINGBALANCE");
 
                 CurrentDatabase.AddInParameter(cmd, "INXNSDLCASE", DbType.Int32, iSelvotecCase);
                 CurrentDatabase.AddInParameter(cmd, "INXDPID", DbType.String, sInDpId);
@@ -77,7 +77,7 @@ namespace DataAccessLayer
             string Result;
             try
             {
-                DbCommand cmd = (DbCommand)CurrentDatabase.GetStoredProcCommand("GETOPENINGBALANCE4CASE7FLEX");
+                DbCommand cmd = CurrentDatabase.GetStoredProcCommand("GETOPENINGBALANCE4CASE7FLEX");
 
                 CurrentDatabase.AddInParameter(cmd, "INXDPID", DbType.String, sInDpId);
                 CurrentDatabase.AddInParameter(cmd, "INXTOBENACCNO", DbType.String, sInToBenAccNo);
@@ -119,7 +119,7 @@ namespace DataAccessLayer
             string Result;
             try
             {
-                DbCommand cmd = (DbCommand)CurrentDatabase.GetStoredProcCommand("GETOBALCASE7");
+                DbCommand cmd = CurrentDatabase.GetStoredProcCommand("GETOBALCASE7");
 
                 CurrentDatabase.AddInParameter(cmd, "INXDPID", DbType.String, sInDpId);
                 CurrentDatabase.AddInParameter(cmd, "INXTOBENACCNO", DbType.String, sInToBenAccNo);
