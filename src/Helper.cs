@@ -6,6 +6,7 @@ using System.Data;
 using System.Diagnostics;
 using System.ServiceModel;
 using Model;
+using Oracle.ManagedDataAccess.Client;
 
 namespace DataAccessLayer
 {
@@ -75,7 +76,7 @@ namespace DataAccessLayer
             Paramter.Direction = ParameterDirection.Output;
             Paramter.DbType = DbType.Object;
             Paramter.ParameterName = CursorName;
-            Paramter.GetType().GetProperty("OracleDbType").GetSetMethod().Invoke(Paramter, new object[] { 121 });
+            Paramter.GetType().GetProperty("OracleDbType").GetSetMethod().Invoke(Paramter, new object[] { OracleDbType.RefCursor });
             DbCommand.Parameters.Add(Paramter);
         }
         internal static void AnalyseParameter(this DbCommand DbCommand)
