@@ -6,7 +6,6 @@ namespace DataAccessLayer
 {
     class Alternative
     {
-        static SqlCommand cmd;
         public void accountantparceldeliveryform(PropertiesLayer P)
         {
             using(SqlCommand cmd=new SqlCommand())

@@ -6,7 +6,6 @@ namespace DataAccessLayer
 {
     public class Main
     {
-        static SqlCommand cmd;
         public void accountantparceldeliveryform(PropertiesLayer P)
         {
             using (SqlCommand cmd = new SqlCommand())
