@@ -82,6 +82,17 @@ namespace DataAccessLayer
 
         }
 
+        /// <summary>
+        /// The form's comma-separated list of codes, quoted or not, as the items of an SQL IN list: each quoted, its quotes doubled.
+        /// </summary>
+        protected static string QuoteList(string vList)
+        {
+            string[] parts = vList.Split(',');
+            for (int i = 0; i < parts.Length; i++)
+                parts[i] = "'" + parts[i].Trim().Trim('\'').Replace("'", "''") + "'";
+            return string.Join(",", parts);
+        }
+
         #endregion General Methods
     }
 }

@@ -122,7 +122,7 @@ namespace DataAccessLayer.MainReports.Letters
                 else if (!string.IsNullOrWhiteSpace(vBankAddressChangeParam.FromName) && !string.IsNullOrWhiteSpace(vBankAddressChangeParam.ToName))//NAME  SELECTION
                     strBuilder.Append(string.Format(" and tblclmast.cclientname >='{0}' and tblclmast.cclientname <='{1}'", vBankAddressChangeParam.FromName.Replace("'", "''"), vBankAddressChangeParam.ToName.Replace("'", "''")));
                 else if (!string.IsNullOrWhiteSpace(vBankAddressChangeParam.UDSClients))
-                    strBuilder.Append(string.Format(" and tblclmast.cclientboid in ({0}) ", QuoteClientList(vBankAddressChangeParam.UDSClients)));//UDS  SELECTION
+                    strBuilder.Append(string.Format(" and tblclmast.cclientboid in ({0}) ", QuoteList(vBankAddressChangeParam.UDSClients)));//UDS  SELECTION
 
 
                 if (this.user.IsBranchLogin)
@@ -138,14 +138,6 @@ namespace DataAccessLayer.MainReports.Letters
                 Helper.SendException(ex);
             }
             return ds.Tables[0];
-        }
-
-        private static string QuoteClientList(string clients)
-        {
-            string[] parts = clients.Split(',');
-            for (int i = 0; i < parts.Length; i++)
-                parts[i] = "'" + parts[i].Trim().Trim('\'').Replace("'", "''") + "'";
-            return string.Join(",", parts);
         }
 
 

@@ -71,7 +71,7 @@ namespace DataAccessLayer.MainReports.Letters
                 else if (!string.IsNullOrWhiteSpace(vChangeOfAddressParam.FromName) && !string.IsNullOrWhiteSpace(vChangeOfAddressParam.ToName))//NAME  SELECTION
                     strBuilder.Append(string.Format(" and tblclmast.CCLIENTNAME >='{0}' and tblclmast.CCLIENTNAME <='{1}'", vChangeOfAddressParam.FromName.Replace("'", "''"), vChangeOfAddressParam.ToName.Replace("'", "''")));
                 else if (!string.IsNullOrWhiteSpace(vChangeOfAddressParam.UDSClients))
-                    strBuilder.Append(string.Format(" and TBLAUDITCLDETAIL.Cclientboid in ({0}) ", QuoteClientList(vChangeOfAddressParam.UDSClients)));//UDS  SELECTION
+                    strBuilder.Append(string.Format(" and TBLAUDITCLDETAIL.Cclientboid in ({0}) ", QuoteList(vChangeOfAddressParam.UDSClients)));//UDS  SELECTION
 
                 strBuilder.Append("    and ((TBLAUDITCLDETAIL.cclientaddress1old <> ");
                 strBuilder.Append("        TBLAUDITCLDETAIL.cclientaddress1new) or ");
@@ -98,14 +98,6 @@ namespace DataAccessLayer.MainReports.Letters
                 Helper.SendException(ex);
             }
             return ds.Tables[0];
-        }
-
-        private static string QuoteClientList(string list)
-        {
-            string[] parts = list.Split(',');
-            for (int i = 0; i < parts.Length; i++)
-                parts[i] = "'" + parts[i].Trim().Trim('\'').Replace("'", "''") + "'";
-            return string.Join(",", parts);
         }
 
 

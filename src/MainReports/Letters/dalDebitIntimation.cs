@@ -58,7 +58,7 @@ namespace DataAccessLayer.MainReports.Letters
                 else if (!string.IsNullOrWhiteSpace(vDebitIntimationParam.FromName) && !string.IsNullOrWhiteSpace(vDebitIntimationParam.ToName))//NAME  SELECTION
                     strBuilder.Append(string.Format(" and vwclient.CCLIENTNAME >='{0}' and vwclient.CCLIENTNAME <='{1}'", vDebitIntimationParam.FromName.Replace("'", "''"), vDebitIntimationParam.ToName.Replace("'", "''")));
                 else if (!string.IsNullOrWhiteSpace(vDebitIntimationParam.UDSClients))
-                    strBuilder.Append(string.Format(" and vwclient.Cclientboid in ({0}) ", QuoteClientList(vDebitIntimationParam.UDSClients)));//UDS  SELECTION
+                    strBuilder.Append(string.Format(" and vwclient.Cclientboid in ({0}) ", QuoteList(vDebitIntimationParam.UDSClients)));//UDS  SELECTION
 
                 if (this.user.IsBranchLogin)
                     strBuilder.Append(GetBranchQuery("Vwclient"));
@@ -81,19 +81,6 @@ namespace DataAccessLayer.MainReports.Letters
                 Helper.SendException(ex);
             }
             return ds.Tables[0];
-        }
-
-        private static string QuoteClientList(string list)
-        {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            foreach (string item in list.Split(','))
-            {
-                string code = item.Trim().Trim('\'').Replace("'", "''");
-                if (sb.Length > 0)
-                    sb.Append(",");
-                sb.Append("'").Append(code).Append("'");
-            }
-            return sb.ToString();
         }
 
 

@@ -82,7 +82,7 @@ namespace DataAccessLayer.MainReports.Letters
                         sbSqlQuery.Append(string.Format(" And TBLTRNHISTORY.CISINCODE >='{0}' and TBLTRNHISTORY.CISINCODE <='{1}'", EscapeSql(vDematRejectionRTAParam.FromRtaIsinDrnCode), EscapeSql(vDematRejectionRTAParam.ToRtaIsinDrnCode)));
                 }
                 else if (!string.IsNullOrWhiteSpace(vDematRejectionRTAParam.UDSRTA))
-                    sbSqlQuery.Append(string.Format(" and TBLTRNHISTORY.CISINCODE in ({0}) ", EscapeSqlList(vDematRejectionRTAParam.UDSRTA)));
+                    sbSqlQuery.Append(string.Format(" and TBLTRNHISTORY.CISINCODE in ({0}) ", QuoteList(vDematRejectionRTAParam.UDSRTA)));
                 
 
                 if (!string.IsNullOrWhiteSpace(vDematRejectionRTAParam.CFROMDRFNUMBER) && !string.IsNullOrWhiteSpace(vDematRejectionRTAParam.CTODRFNUMBER))
@@ -113,11 +113,6 @@ namespace DataAccessLayer.MainReports.Letters
         private static string EscapeSql(string value)
         {
             return value == null ? null : value.Replace("'", "''");
-        }
-
-        private static string EscapeSqlList(string value)
-        {
-            return string.Join(",", value.Split(',').Select(v => "'" + EscapeSql(v.Trim().Trim('\'')) + "'"));
         }
 	}
 }

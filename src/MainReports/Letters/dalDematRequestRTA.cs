@@ -98,7 +98,7 @@ namespace DataAccessLayer.MainReports.Letters
                     }
                 }
                 else if (!string.IsNullOrWhiteSpace(vDematRequestRTAParam.UDSRTA))
-                    sbSqlQuery.Append(string.Format(" and tblphyshare.cisincode in ({0}) ", EscapeSqlList(vDematRequestRTAParam.UDSRTA)));
+                    sbSqlQuery.Append(string.Format(" and tblphyshare.cisincode in ({0}) ", QuoteList(vDematRequestRTAParam.UDSRTA)));
 
                 if (!string.IsNullOrWhiteSpace(vDematRequestRTAParam.CFROMDRFNUMBER) && !string.IsNullOrWhiteSpace(vDematRequestRTAParam.CTODRFNUMBER))
                 {
@@ -137,11 +137,6 @@ namespace DataAccessLayer.MainReports.Letters
         private static string EscapeSql(string value)
         {
             return value == null ? null : value.Replace("'", "''");
-        }
-
-        private static string EscapeSqlList(string value)
-        {
-            return string.Join(",", value.Split(',').Select(v => "'" + EscapeSql(v.Trim().Trim('\'')) + "'"));
         }
 	}
 }

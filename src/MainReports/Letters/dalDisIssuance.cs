@@ -86,7 +86,7 @@ namespace DataAccessLayer.MainReports.Letters
                 else if (!string.IsNullOrWhiteSpace(vDisIssuanceParam.FromName) && !string.IsNullOrWhiteSpace(vDisIssuanceParam.ToName))
                     sbSqlQuery.Append(string.Format(" and vwclient.CCLIENTNAME >='{0}' and vwclient.CCLIENTNAME <='{1}'", EscapeSql(vDisIssuanceParam.FromName), EscapeSql(vDisIssuanceParam.ToName)));
                 else if (!string.IsNullOrWhiteSpace(vDisIssuanceParam.UDSClients))
-                    sbSqlQuery.Append(string.Format(" and vwclient.Cclientboid in ({0}) ", QuoteSqlList(vDisIssuanceParam.UDSClients)));
+                    sbSqlQuery.Append(string.Format(" and vwclient.Cclientboid in ({0}) ", QuoteList(vDisIssuanceParam.UDSClients)));
                 else if (!string.IsNullOrWhiteSpace(vDisIssuanceParam.COPERATOR))
                     sbSqlQuery.Append(string.Format("and tblclientchq.coperator='{0}'", EscapeSql(vDisIssuanceParam.COPERATOR)));
 
@@ -134,11 +134,6 @@ namespace DataAccessLayer.MainReports.Letters
         private static string EscapeSql(string value)
         {
             return value == null ? null : value.Replace("'", "''");
-        }
-
-        private static string QuoteSqlList(string value)
-        {
-            return string.Join(",", value.Split(',').Select(s => "'" + EscapeSql(s.Trim().Trim('\'')) + "'").ToArray());
         }
 	}
 }

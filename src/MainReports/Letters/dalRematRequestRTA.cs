@@ -105,13 +105,5 @@ namespace DataAccessLayer.MainReports.Letters
             }
             return dstMain.Tables[0];
         }
-
-        private static string QuoteList(string list)
-        {
-            string[] parts = list.Split(',');
-            for (int i = 0; i < parts.Length; i++)
-                parts[i] = "'" + parts[i].Trim().Trim('\'').Replace("'", "''") + "'";
-            return string.Join(",", parts);
-        }
     }
 }

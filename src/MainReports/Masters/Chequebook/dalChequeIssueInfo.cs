@@ -119,13 +119,5 @@ namespace DataAccessLayer.MainReports.Masters.Chequebook
             }
             return dstMain.Tables[0];
         }
-
-        private static string QuoteList(string list)
-        {
-            string[] parts = list.Split(',');
-            for (int i = 0; i < parts.Length; i++)
-                parts[i] = "'" + parts[i].Trim().Trim('\'').Replace("'", "''") + "'";
-            return string.Join(",", parts);
-        }
     }
 }
