@@ -1050,7 +1050,7 @@ namespace DataAccessLayer.Files
                 sbQuery.Append("    AND (cfiletype = '904' or cfiletype = '906' or cfiletype = '907' or ");
                 sbQuery.Append("        cfiletype = '912' or cfiletype = '925' or cfiletype = '901' or ");
                 sbQuery.Append("        cfiletype = '902') ");
-                sbQuery.Append("    AND cimpexpstatus = 'E' And dimpexpdate >= sysdate - 30 ");
+                sbQuery.Append("    AND cimpexpstatus = 'E' And dimpexpdate <= sysdate - 30 ");
                 sbQuery.Append("  ORDER BY dimpexpdate DESC ");
 
                 DbCommand objCommand = CurrentDatabase.GetSqlStringCommand(Convert.ToString(sbQuery));
