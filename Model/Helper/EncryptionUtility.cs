@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -6,11 +7,14 @@ namespace Model.Helper
 {
     /// <summary>
     /// The reversible cipher for the password a logged-in user carries: AES-256 in CBC mode over the
-    /// UTF-8 text, a fresh IV written before the cipher text, all in Base64.
+    /// UTF-8 text, a fresh IV written before the cipher text, all in Base64. The key is the SHA-256 of
+    /// the installation's own secret, the appSetting EncryptionKey of the calling program's configuration
+    /// file; without one, a random key of the running process.
     /// </summary>
     public static class EncryptionUtility
     {
-        private static readonly byte[] Key = SHA256.HashData(Encoding.UTF8.GetBytes("Model.Helper.EncryptionUtility"));
+        private static readonly byte[] Key = ConfigurationManager.AppSettings["EncryptionKey"] is string vSecret
+            ? SHA256.HashData(Encoding.UTF8.GetBytes(vSecret)) : RandomNumberGenerator.GetBytes(32);
 
         public static string Encrypt(string vPlainText)
         {
