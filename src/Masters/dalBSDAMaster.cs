@@ -237,10 +237,10 @@ namespace DataAccessLayer.Masters
                         command.Parameters.Add(":i_Dchargeenddate", Enum.Parse(DBConnection.OraDbType(), "Date"), vlistmodBSDAMaster.Select(x => x.DENDDATE).ToArray(), ParameterDirection.Input);
 
                         iRecordCount = command.ExecuteNonQuery();
-                        transaction.Commit();
-
-                        if (iRecordCount >= 0) { strRet = "Records Updated Successfully."; }
                     }
+                    transaction.Commit();
+
+                    if (iRecordCount >= 0) { strRet = "Records Updated Successfully."; }
                 }
                 #endregion
             }
