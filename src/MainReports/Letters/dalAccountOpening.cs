@@ -94,11 +94,12 @@ namespace DataAccessLayer.MainReports.Letters
                 else if (!string.IsNullOrWhiteSpace(vAccountOpeningParam.UDSClients))
                     sbQuery.Append(string.Format(" and tblclmast.cclientboid in ({0}) ", BuildInList(vInValues, vAccountOpeningParam.UDSClients)));
 
+                sbQuery.Append(" and Tblclmast.Nfirmnumber = Tblcldetails.Nfirmnumber");
+                sbQuery.Append(" and Tblclmast.Cclientboid = Tblcldetails.Cclientboid");
+
                 //Change the query if nothing is passed
                 if (string.IsNullOrWhiteSpace(vAccountOpeningParam.FromClientCode) && string.IsNullOrWhiteSpace(vAccountOpeningParam.ToClientCode))
                 {
-                    sbQuery.Append(" and Tblclmast.Nfirmnumber = Tblcldetails.Nfirmnumber");
-                    sbQuery.Append(" and Tblclmast.Cclientboid = Tblcldetails.Cclientboid");
                     sbQuery.Append(string.Format(" and Tblcldetails.DACCOUNTOPENINGDATE >=to_date('{0}','dd/MM/yyyy') and Tblcldetails.DACCOUNTOPENINGDATE <=to_date('{1}','dd/MM/yyyy')", string.Format("{0:dd/MM/yyyy}", vAccountOpeningParam.FromDate), string.Format("{0:dd/MM/yyyy}", vAccountOpeningParam.ToDate)));
                 }
 
