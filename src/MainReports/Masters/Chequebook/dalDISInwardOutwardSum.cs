@@ -74,13 +74,15 @@ namespace DataAccessLayer.MainReports.Masters.Chequebook
                 SbSQL.Append("     From (Select i.Cslipbooktag, i.Dinwarddate, ");
                 SbSQL.Append("     Sum(Nvl(i.Nendbookno, 0) - Nvl(i.Nstartbookno, 0) + 1) As Totalinward, ");
                 SbSQL.Append("     0 As Totaloutward, ");
+                SbSQL.Append("     Sum(d.Totaldestroy) As Totaldestroy ");
+                SbSQL.Append("     From Tblchqbookinward i, (Select Nfirmnumber, Ntransactionno, ");
                 SbSQL.Append("     Sum(Case ");
-                SbSQL.Append("      When d.Calloted = 'D' Then ");
+                SbSQL.Append("      When Calloted = 'D' Then ");
                 SbSQL.Append("     1 ");
                 SbSQL.Append("     Else ");
                 SbSQL.Append("     0 ");
                 SbSQL.Append("     End) As Totaldestroy ");
-                SbSQL.Append("     From Tblchqbookinward i, Tblchqbookindet d ");
+                SbSQL.Append("     From Tblchqbookindet Group By Nfirmnumber, Ntransactionno) d ");
                 SbSQL.Append("     Where i.Nfirmnumber = d.Nfirmnumber ");
                 SbSQL.Append("     And i.Ntransactionno = d.Ntransactionno ");
                 SbSQL.AppendFormat("      And i.Nfirmnumber = {0} ", user.FirmNumber);
