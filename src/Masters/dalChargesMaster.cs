@@ -147,7 +147,7 @@ namespace DataAccessLayer.Masters
                         strSQL.Append(string.Format("and cfeesmaincode(+) in ({0}) ", string.Join(", ", paramNames)));
                     }
                     else
-                        strSQL.Append("AND Tblclfees.Cfeesmaincode(+) = '{1}' ");
+                        strSQL.Append("AND Tblclfees.Cfeesmaincode(+) = :FeesMainCode ");
                 }
                 strSQL.Append(" ORDER BY Nfeescode, Dchargestartdate ");
                 DbCommand cmd1 = CurrentDatabase.GetSqlStringCommand(Convert.ToString(strSQL));
@@ -157,6 +157,8 @@ namespace DataAccessLayer.Masters
                     CurrentDatabase.AddInParameter(cmd1, "FromClientCode", DbType.AnsiString, byCode ? _modChargeMaster.FromClientCode : _modChargeMaster.FromClientName);
                     CurrentDatabase.AddInParameter(cmd1, "ToClientCode", DbType.AnsiString, byCode ? _modChargeMaster.ToClientCode : _modChargeMaster.ToClientName);
                 }
+                if (!_modChargeMaster.EntireClient && !addRange && inClients == null)
+                    CurrentDatabase.AddInParameter(cmd1, "FeesMainCode", DbType.AnsiString, _modChargeMaster.CFEESMAINCODE);
                 if (inClients != null)
                 {
                     for (int i = 0; i < inClients.Length; i++)
