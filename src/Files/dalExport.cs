@@ -447,9 +447,9 @@ namespace DataAccessLayer.Files
                         sbQuery.Append(
                             string.Format(" select distinct( cmaker) as maker from Tbl940941actransmissionclosure where nfirmnumber= {0} ",
                                           user.FirmNumber));
-                        if (instructionType == InstructionType.DPAccountClosure)
+                        if (instructionType == InstructionType.POAAccountClosure)
                             sbQuery.Append(" And Tbl940941actransmissionclosure.Nfiletype In (940) ");
-                        else if (instructionType == InstructionType.POAAccountClosure)
+                        else if (instructionType == InstructionType.DPAccountClosure)
                             sbQuery.Append(" And Tbl940941actransmissionclosure.Nfiletype In (941) ");
                         #endregion
                         break;
