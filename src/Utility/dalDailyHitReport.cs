@@ -258,7 +258,7 @@ namespace DataAccessLayer.Utility
                 CurrentDatabase.AddInParameter(cmd, "iclevelname", DbType.String, vcLevelName);
                 CurrentDatabase.AddInParameter(cmd, "icmenuname", DbType.String, vcMenuName);
                 CurrentDatabase.AddInParameter(cmd, "inaspuniqueid", DbType.Int32, 0);
-                CurrentDatabase.AddInParameter(cmd, "inaccessedfrom", DbType.String, user.IsBranchLogin ? 0 : 1);
+                CurrentDatabase.AddInParameter(cmd, "inaccessedfrom", DbType.String, user.IsBranchLogin ? 1 : 0);
                 CurrentDatabase.AddInParameter(cmd, "iclogincomputer", DbType.String, vcLoginName);
                 Result = Helper.BeginTran(CurrentDatabase, cmd, () =>
                 {
