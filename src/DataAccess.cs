@@ -450,7 +450,7 @@ namespace DataAccessLayer
             parameters.Add("@Email ", email);
             parameters.Add("@Role", RoleID);
 
-            return objSqlHelper.GetMultipleResultSets(spInputParamsName, parameters).ToString();
+            return objSqlHelper.GetSingleTableResultSet(spInputParamsName, ref parameters);
 
             
         }
