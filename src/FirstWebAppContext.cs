@@ -10,7 +10,8 @@ namespace DataAccessLayer
         }
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
-            optionsBuilder.UseSqlServer(@"Server=dbserver.example\SQLEXPRESS;Database=FirstWebAppDatabase;Trusted_Connection=True;MultipleActiveResultSets=true");
+            if (!optionsBuilder.IsConfigured)
+                optionsBuilder.UseSqlServer(@"Server=dbserver.example\SQLEXPRESS;Database=FirstWebAppDatabase;Trusted_Connection=True;MultipleActiveResultSets=true");
         }
     }
 }

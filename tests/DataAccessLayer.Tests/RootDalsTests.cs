@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Microsoft.EntityFrameworkCore;
 using Model.MainReports;
 using Model.Settings;
 using Xunit;
@@ -52,6 +53,15 @@ namespace DataAccessLayer.Tests
 
             foreach (Func<object> vSave in vSaves)
                 Assert.StartsWith("ORA-", Assert.Throws<CustomException>(vSave).Message);
+        }
+
+        [Fact]
+        public void FirstWebAppContext_HandedOptions_KeepsTheirServer()
+        {
+            DbContextOptions vOptions = new DbContextOptionsBuilder().UseSqlServer("Server=localhost;Database=FirstWebAppDatabase").Options;
+
+            using (FirstWebAppContext vContext = new FirstWebAppContext(vOptions))
+                Assert.StartsWith("Data Source=localhost;", vContext.Database.GetConnectionString());
         }
     }
 }
