@@ -95,6 +95,7 @@ namespace DataAccessLayer.Utility
             }
             finally
             {
+                objCommand.Dispose();
                 objTransaction.Dispose();
                 objConnection.Close();
                 objConnection.Dispose();
